@@ -1,5 +1,4 @@
 using UnityEngine;
-using DarkTonic.MasterAudio;
 using DG.Tweening;
 using MEC;
 using UnityEngine.Events;

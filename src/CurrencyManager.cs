@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MyCollections.Serializable_Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;

@@ -11,4 +11,5 @@ public enum DialogueType
 	LOOP_DIALOGUE = 1,
 	ENDING_GOOD_DIALOGUE = 2,
 	ENDING_BAD_DIALOGUE = 3,
+	NONE = 4,
 }

@@ -2,7 +2,6 @@ using System;
 using FMODUnity;
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Serialization;
 
 namespace CyneTro
 {

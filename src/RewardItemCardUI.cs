@@ -1,4 +1,3 @@
-using AlraTix;
 using DG.Tweening;
 using TMPro;
 using UnityEngine;

@@ -29,6 +29,7 @@ namespace CyneTro
         void Start()
         {
             settings = new ES3Settings(ES3.EncryptionType.AES, "ENCRYPTION_PASSWORD_PLACEHOLDER");
+            if (autoLoad) LoadGame();
         }
 
         private void OnApplicationQuit()

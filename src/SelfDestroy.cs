@@ -1,4 +1,3 @@
-using Cysharp.Threading.Tasks;
 using MEC;
 using UnityEngine;
 

@@ -106,7 +106,7 @@ namespace CyneTro
             allTutorialsDict.Clear();
             foreach (var tutorSo in tutorialDataBase.baseItemList.Values)
             {
-                var tutorData = new TutorialData(tutorSo.id, tutorSo);
+                var tutorData = new TutorialData(tutorSo.id, (TutorialSo)tutorSo);
                 allTutorials.Add(tutorData);
 
                 allTutorialsDict.Add(tutorSo.id, tutorData);

@@ -3,7 +3,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
-using static UtilityCode;
+using static CyneTro.UtilityCode;
 
 namespace CyneTro
 {

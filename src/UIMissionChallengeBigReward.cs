@@ -1,7 +1,7 @@
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
-using static UtilityCode;
+using static CyneTro.UtilityCode;
 
 namespace CyneTro
 {

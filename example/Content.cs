@@ -1,0 +1,94 @@
+// The example's assets: plain placeholder values, the fewest that let each job show its rules.
+using System.Collections.Generic;
+using System.Linq;
+using CyneTro;
+using UnityEngine;
+using UnityEngine.Localization.Settings;
+using static Build;
+
+class Content
+{
+    public readonly Dictionary<RarityType, RaritySo> rarities = new Dictionary<RarityType, RaritySo>();
+    public readonly Dictionary<CurrencyType, CurrencySo> currencies = new Dictionary<CurrencyType, CurrencySo>();
+    public BaseDatabaseSo rarityDb, currencyDb, gachaDb, missionDb, tutorialDb, itemDb;
+    public SceneSO sceneBoot, sceneMenu, sceneGameplay;
+    public BaseSoList graphicSettings;
+    public AudioClip buttonSfx, popupSfx, failSfx, purchaseSfx, claimSfx, slideSfx, menuMusic;
+
+    public static BaseDatabaseSo Db(string name, IEnumerable<BaseSo> items) =>
+        So<BaseDatabaseSo>(name, d => d.baseItemList = items.ToDictionary(i => i.id, i => i));
+
+    static T Item<T>(string id, string name, System.Action<T> init = null) where T : BaseSo => So<T>(id, s =>
+    {
+        s.id = id; s.nameText = Str(name); s.descText = Str(name); s.icon = Sprite(id);
+        init?.Invoke(s);
+    });
+
+    public Content()
+    {
+        LocalizationSettings.AddLocale("id", "Bahasa Indonesia");
+        LocalizationSettings.AddLocale("en", "English");
+        LocalizationSettings.AddEntry("id", "Menu", "play", "Main");
+        LocalizationSettings.AddEntry("en", "Menu", "play", "Play");
+        var colors = new[] { new Color32(200, 200, 200, 255), new Color32(80, 200, 80, 255), new Color32(60, 120, 255, 255),
+                             new Color32(170, 60, 220, 255), new Color32(255, 180, 0, 255), new Color32(255, 40, 40, 255) };
+        foreach (RarityType r in System.Enum.GetValues(typeof(RarityType)))
+            rarities[r] = Item<RaritySo>("RARITY_" + r, r.ToString(), s => { s.rarityType = r; s.rarityColor = colors[(int)r]; s.rarityFrame = Sprite("frame_" + r); });
+        rarityDb = Db("RarityDatabase", rarities.Values);
+
+        void Cur(CurrencyType type, string name, long start, bool fromGem = false, float gemPer1 = 0) =>
+            currencies[type] = Item<CurrencySo>(type.ToString(), name, c =>
+            {
+                c.currencyType = type; c.defaultValue = start; c.currencySpriteCode = "<sprite name=" + type + ">";
+                c.insufficientMsg = Str(name + " tidak cukup!"); c.canBeConvertFromGem = fromGem; c.gemPricePer1 = gemPer1;
+                c.itemType = ItemType.CURRENCY; c.raritySo = rarities[RarityType.BASIC];
+            });
+        Cur(CurrencyType.MONEY, "Money", 100, true, 0.1f);
+        Cur(CurrencyType.GEM, "Gem", 50);
+        Cur(CurrencyType.ENERGY, "Energy", 5);
+        Cur(CurrencyType.MONEY_BAG, "Money Bag", 0);
+        Cur(CurrencyType.MISSION_POINT_DAILY, "Daily Point", 0);
+        Cur(CurrencyType.MISSION_POINT_WEEKLY, "Weekly Point", 0);
+        Cur(CurrencyType.MISSION_POINT_CHALLENGE, "Challenge Point", 0);
+        Cur(CurrencyType.MISSION_POINT_ACHIEVEMENT, "Achievement Point", 0);
+        Cur(CurrencyType.GACHA_COUPON_BASIC, "Basic Coupon", 0);
+        Cur(CurrencyType.GACHA_COUPON_PREMIUM, "Premium Coupon", 0);
+        currencyDb = Db("CurrencyDatabase", currencies.Values);
+
+        sceneBoot = Item<SceneSO>("Boot", "Boot");
+        sceneMenu = Item<SceneSO>("Menu", "Menu");
+        sceneGameplay = Item<SceneSO>("Gameplay", "Gameplay");
+
+        graphicSettings = So<BaseSoList>("GraphicSettings", l => l.baseSos = System.Enum.GetValues(typeof(GraphicSettingType)).Cast<GraphicSettingType>()
+            .Select((t, i) => (BaseSo)Item<GraphicSettingSo>("GRAPHIC_" + t, t.ToString(), g =>
+            {
+                g.graphicSettingType = t; g.graphicSettingIndex = i; g.qualitySettingIndex = i;
+                g.useShadow = i >= 2; g.usePostProcessing = i >= 3; g.useFog = i >= 1;
+            })).ToList());
+
+        missionDb = Db("MissionDatabase", Missions());
+        gachaDb = Db("GachaDatabase", new BaseSo[0]);
+        tutorialDb = Db("TutorialDatabase", new BaseSo[0]);
+        itemDb = Db("ItemDatabase", currencies.Values);
+
+        buttonSfx = Clip("button"); popupSfx = Clip("popup"); failSfx = Clip("fail"); purchaseSfx = Clip("purchase");
+        claimSfx = Clip("claim"); slideSfx = Clip("slide"); menuMusic = Clip("menu_music", 60);
+    }
+
+    IEnumerable<BaseSo> Missions()
+    {
+        MissionSo Mission(string id, string desc, MissionType type, params MissionGroupTypeData[] groups) =>
+            Item<MissionSo>(id, desc, m => { m.missionType = type; m.missionGroupTypeData = groups.ToList(); });
+        MissionGroupTypeData Group(MissionGroupType g, long req, CurrencyType reward, long amount) => new MissionGroupTypeData
+        {
+            missionGroupType = g, baseReqValue = req,
+            rewardData = new IncrementRewardData { rewardData = new BaseItemData(currencies[reward], amount) },
+        };
+        yield return Mission("MISSION_SPEND_GEM", "Spend [X] gems", MissionType.SPEND_GEM,
+            Group(MissionGroupType.CHALLENGE, 10, CurrencyType.MISSION_POINT_CHALLENGE, 5));
+        yield return Mission("MISSION_SPEND_MONEY", "Spend [X] money", MissionType.SPEND_MONEY,
+            Group(MissionGroupType.CHALLENGE, 100, CurrencyType.MISSION_POINT_CHALLENGE, 5));
+        yield return Mission("MISSION_GACHA", "Pull the gacha [X] times", MissionType.PERFORM_BASIC_GACHA,
+            Group(MissionGroupType.CHALLENGE, 1, CurrencyType.MISSION_POINT_CHALLENGE, 5));
+    }
+}

@@ -1,0 +1,11 @@
+namespace CyneTro
+{
+    /// <summary>
+    /// What a tutorial page shows beside its text.
+    /// </summary>
+    public enum TutorialShowcaseType
+    {
+        Screenshot,
+        Video,
+    }
+}
