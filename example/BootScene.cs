@@ -10,6 +10,9 @@ using static Build;
 
 static class BootScene
 {
+    /// <summary>The shared settings canvas, opened from the menu.</summary>
+    public static GameObject SettingCanvas { get; private set; }
+
     public static void Build(Content c)
     {
         // MainCamera wakes before SettingManager, whose Awake applies the graphic setting to it.
@@ -43,6 +46,7 @@ static class BootScene
 
         var ui = Add<UIManager>("UIManager");
         BuildSharedCanvases(ui, c);
+        BuildSettingCanvas(ui.transform, setting);
 
         var fade = Add<CanvasFadeSceneManager>("CanvasFadeSceneManager");
         var fadePanel = Ui<CanvasGroup>("Fade", fade.transform);
@@ -108,5 +112,40 @@ static class BootScene
         ui.frameCommon = c.rarities[RarityType.BASIC].rarityFrame; ui.frameUncommon = c.rarities[RarityType.UNCOMMON].rarityFrame;
         ui.frameRare = c.rarities[RarityType.RARE].rarityFrame; ui.frameEpic = c.rarities[RarityType.EPIC].rarityFrame;
         ui.frameLegendary = c.rarities[RarityType.LEGENDARY].rarityFrame; ui.frameGod = c.rarities[RarityType.GOD].rarityFrame;
+    }
+
+    static void BuildSettingCanvas(Transform parent, SettingManager setting)
+    {
+        var panel = Ui("CanvasSetting", parent, false);
+        SettingCanvas = panel;
+        var audio = panel.AddComponent<AudioSetting>();
+        Slider VolumeSlider(string name, string onChange, UnityEngine.Events.UnityEvent<float> onLoad, out GameObject mute)
+        {
+            var s = Ui<Slider>(name, panel.transform);
+            s.minValue = -80; s.maxValue = 0;
+            Wire(s.onValueChanged, audio, onChange);
+            Wire(onLoad, s, "set_value");
+            mute = Ui(name + "Muted", s.transform);
+            Text(mute.transform, "Text", "Muted");
+            return s;
+        }
+        VolumeSlider("SfxVolume", "OnSfxVolSliderChange", audio.onLoadSfxVol, out audio.sfxMuteGo);
+        VolumeSlider("MusicVolume", "OnMusicVolSliderChange", audio.onLoadMusicVol, out audio.musicMuteGo);
+
+        var cam = panel.AddComponent<CamSetting>();
+        cam.camSensitivitySlider = Ui<Slider>("CamSensitivity", panel.transform);
+        cam.camSensitivitySlider.minValue = 0.1f; cam.camSensitivitySlider.maxValue = 3;
+
+        var graphic = Ui("Graphic", panel.transform);
+        foreach (GraphicSettingType t in System.Enum.GetValues(typeof(GraphicSettingType)))
+            Button(graphic.transform, t.ToString(), t.ToString(), setting, "ChangeGraphicQuality", t);
+        var input = Ui("Input", panel.transform);
+        foreach (InputType t in System.Enum.GetValues(typeof(InputType)))
+            Button(input.transform, t.ToString(), t.ToString(), setting, "ChangeMobileInput", t);
+        var language = panel.AddComponent<LanguageSetting>();
+        var languages = Ui("Language", panel.transform);
+        Button(languages.transform, "Indonesia", "Bahasa Indonesia", language, "ChangeLanguage", 0);
+        Button(languages.transform, "English", "English", language, "ChangeLanguage", 1);
+        Button(panel.transform, "Close", "Close", panel, "SetActive", false);
     }
 }

@@ -91,6 +91,7 @@ public static class Commands
             return;
         }
         if (g.GetComponent<TMP_InputField>() is TMP_InputField f) { sb.AppendLine($"[input] {path} \"{f.text}\""); return; }
+        if (g.GetComponent<UnityEngine.Video.VideoPlayer>() is UnityEngine.Video.VideoPlayer v && v.isPlaying) sb.AppendLine($"[video] {path} playing {v.clip?.name}");
         if (g.GetComponent<Slider>() is Slider s) sb.AppendLine($"[slider] {path} = {s.value.ToString("0.##", CultureInfo.InvariantCulture)}");
         if (g.GetComponent<Toggle>() is Toggle t) sb.AppendLine($"[toggle] {path} = {(t.isOn ? "on" : "off")}");
         if (g.GetComponent<TMP_Text>() is TMP_Text text && text.enabled && !string.IsNullOrEmpty(text.text)) sb.AppendLine($"[text] {path} \"{text.text}\"");

@@ -13,6 +13,7 @@ class Content
     public BaseDatabaseSo rarityDb, currencyDb, gachaDb, missionDb, tutorialDb, itemDb;
     public SceneSO sceneBoot, sceneMenu, sceneGameplay;
     public BaseSoList graphicSettings;
+    public UnityEngine.Video.VideoClip openingVideo = UnityEngine.Video.VideoClip.Create("opening", 3);
     public AudioClip buttonSfx, popupSfx, failSfx, purchaseSfx, claimSfx, slideSfx, menuMusic;
 
     public static BaseDatabaseSo Db(string name, IEnumerable<BaseSo> items) =>
@@ -28,8 +29,8 @@ class Content
     {
         LocalizationSettings.AddLocale("id", "Bahasa Indonesia");
         LocalizationSettings.AddLocale("en", "English");
-        LocalizationSettings.AddEntry("id", "Menu", "play", "Main");
-        LocalizationSettings.AddEntry("en", "Menu", "play", "Play");
+        LocalizationSettings.AddEntry("id", "Menu", "daily_reset", "Reset harian dalam ");
+        LocalizationSettings.AddEntry("en", "Menu", "daily_reset", "Daily reset in ");
         var colors = new[] { new Color32(200, 200, 200, 255), new Color32(80, 200, 80, 255), new Color32(60, 120, 255, 255),
                              new Color32(170, 60, 220, 255), new Color32(255, 180, 0, 255), new Color32(255, 40, 40, 255) };
         foreach (RarityType r in System.Enum.GetValues(typeof(RarityType)))

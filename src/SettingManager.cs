@@ -82,6 +82,7 @@ namespace CyneTro
             curLanguageIndex = ES3.Load(LANGUAGE_SETTING, 0);
             camSensitivityMultiplier = ES3.Load(CAM_SENSITIVITY, 1f);
             hasSettingFirstTime = ES3.Load(HAS_SETTING_FIRST_TIME, false);
+            inputType = ES3.Load(MOBILE_CONTROL_INPUT_SETTING, inputType);
             // The first launch defaults to VERY_HI, and LoadSetting then applies it through
             // ChangeGraphicQuality.
             curGraphicSettingType = ES3.Load(GRAPHIC_SETTING, GraphicSettingType.VERY_HI);

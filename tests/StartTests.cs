@@ -19,7 +19,7 @@ public class StartTests
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         Assert.Null(Play.Find("TimeCheatingDetector"));
         Assert.Equal(0f, CanvasFadeSceneManager.I.animFadeInOutUtility.canvasGroup.alpha);
-        Assert.Contains("CanvasMainMenu/Title", Play.Show());
+        Assert.Contains("[video] OpeningVideo", Play.Show());
         Assert.Equal(0, Host.ErrorCount);
     }
 
