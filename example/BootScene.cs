@@ -59,6 +59,7 @@ static class BootScene
         Add<CurrencyManager>("CurrencyManager").currencyDatabaseSo = c.currencyDb;
         var energy = Add<EnergyManager>("EnergyManager");
         energy.eneryCap = 5; energy.rechargeTimeNeeded = 60; energy.rechargePricePerEnergy = 5;
+        UiCanvases.Build(ui, c);
         Add<RealTimeManager>("RealTimeManager").startOfWeek = System.DayOfWeek.Monday;
         var time = Add<TimeManager>("TimeManager");
         Add<TutorialManager>("TutorialManager").tutorialDataBase = c.tutorialDb;
@@ -100,8 +101,8 @@ static class BootScene
         Wire(ok.onClick, tag, "DisableGameObject", null);
         var no = Button(popup.transform, "No", "Tidak", popup, "OnNoClose", null);
         Wire(no.onClick, tag, "DisableGameObject", null);
-        popup.okayButtonText = ok.GetComponentInChildren<TextMeshProUGUI>();
-        popup.noButtonText = no.GetComponentInChildren<TextMeshProUGUI>();
+        popup.okayButtonText = ok.GetComponentInChildren<TextMeshProUGUI>(true);
+        popup.noButtonText = no.GetComponentInChildren<TextMeshProUGUI>(true);
         popup.noButton = no.gameObject;
         ui.popUpMessageCanvas = popup;
 

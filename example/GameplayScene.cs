@@ -9,5 +9,6 @@ static class GameplayScene
     {
         var canvas = Ui<Canvas>("CanvasHUD");
         Text(canvas.transform, "Title", "Gameplay");
+        UiCanvases.BuildHud(canvas.transform, c);
     }
 }

@@ -24,6 +24,7 @@ static class MenuScene
         reset.defaultTextLoc = new StringTextLoc("Daily reset in ") { stringTextLoc = new LocalizedString("Menu", "daily_reset") };
         Button(menu.transform, "Play", "Play", menuManager, "Play");
         Button(menu.transform, "Settings", "Settings", BootScene.SettingCanvas, "SetActive", true);
+        UiCanvases.BuildMenu(menu.transform, c);
 
         var video = Ui<VideoPlayer>("OpeningVideo");
         video.clip = c.openingVideo;

@@ -325,14 +325,12 @@ namespace CyneTro
         }
 
         /// <summary>
-        /// This overload raises no spend events. CanBuy deducts through it, so purchases never fire
-        /// onSpendMoney or onSpendGem.
+        /// Goes through the CurrencyType overload, so a spend through CanBuy also fires onSpendMoney
+        /// or onSpendGem.
         /// </summary>
         public void IncreaseCurrency(CurrencySo curSo, long value)
         {
-            var curVal = GetCurVal(curSo.id);
-            curVal.amount += value;
-            onCurValChanges?.Invoke(curVal);
+            IncreaseCurrency(curSo.currencyType, value);
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace CyneTro
         
         public void ClosePopUp()
         {
-            
+            DisableGameObject();
         }
         
         /// <summary>
