@@ -60,6 +60,7 @@ static class BootScene
         var energy = Add<EnergyManager>("EnergyManager");
         energy.eneryCap = 5; energy.rechargeTimeNeeded = 60; energy.rechargePricePerEnergy = 5;
         UiCanvases.Build(ui, c);
+        DailyCanvases.BuildBoot(ui, c);
         Add<RealTimeManager>("RealTimeManager").startOfWeek = System.DayOfWeek.Monday;
         var time = Add<TimeManager>("TimeManager");
         Add<TutorialManager>("TutorialManager").tutorialDataBase = c.tutorialDb;

@@ -25,6 +25,7 @@ static class MenuScene
         Button(menu.transform, "Play", "Play", menuManager, "Play");
         Button(menu.transform, "Settings", "Settings", BootScene.SettingCanvas, "SetActive", true);
         UiCanvases.BuildMenu(menu.transform, c);
+        DailyCanvases.BuildMenu(menu.transform, c);
 
         var video = Ui<VideoPlayer>("OpeningVideo");
         video.clip = c.openingVideo;
