@@ -84,10 +84,12 @@ public static class Commands
     {
         if (!g.activeInHierarchy) return;
         string path = Host.PathOf(g);
+        if (g.CompareTag("Player")) sb.AppendLine($"[player] {path} at {g.transform.position}");
         if (g.GetComponent<Button>() is Button b)
         {
             var label = g.GetComponentInChildren<TMP_Text>();
             sb.AppendLine($"[button] {path}" + (label != null ? $" \"{label.text}\"" : "") + (b.AcceptsInput() ? "" : " (locked)"));
+            foreach (Transform c in g.transform) if (label == null || c != label.transform) Walk(c.gameObject, sb);
             return;
         }
         if (g.GetComponent<TMP_InputField>() is TMP_InputField f) { sb.AppendLine($"[input] {path} \"{f.text}\""); return; }

@@ -10,6 +10,11 @@ class Content
 {
     public readonly Dictionary<RarityType, RaritySo> rarities = new Dictionary<RarityType, RaritySo>();
     public readonly Dictionary<CurrencyType, CurrencySo> currencies = new Dictionary<CurrencyType, CurrencySo>();
+    public readonly List<AreaSo> areas = new List<AreaSo>();
+    public readonly Dictionary<EnemyType, EnemyDifficultySo> difficulties = new Dictionary<EnemyType, EnemyDifficultySo>();
+    public BaseDatabaseSo areaDb, enemyDb, difficultyDb, equipmentDb, weaponDb, bagDb, petDb, petMergeDb, petGachaDb;
+    public WeaponSo defaultWeapon;
+    public BagSo defaultBag;
     public BaseDatabaseSo rarityDb, currencyDb, gachaDb, missionDb, tutorialDb, itemDb;
     public SceneSO sceneBoot, sceneMenu, sceneGameplay;
     public BaseSoList graphicSettings;
@@ -19,7 +24,7 @@ class Content
     public static BaseDatabaseSo Db(string name, IEnumerable<BaseSo> items) =>
         So<BaseDatabaseSo>(name, d => d.baseItemList = items.ToDictionary(i => i.id, i => i));
 
-    static T Item<T>(string id, string name, System.Action<T> init = null) where T : BaseSo => So<T>(id, s =>
+    public static T Item<T>(string id, string name, System.Action<T> init = null) where T : BaseSo => So<T>(id, s =>
     {
         s.id = id; s.nameText = Str(name); s.descText = Str(name); s.icon = Sprite(id);
         init?.Invoke(s);
@@ -72,8 +77,47 @@ class Content
         tutorialDb = Db("TutorialDatabase", new BaseSo[0]);
         itemDb = Db("ItemDatabase", currencies.Values);
 
+        World();
         buttonSfx = Clip("button"); popupSfx = Clip("popup"); failSfx = Clip("fail"); purchaseSfx = Clip("purchase");
         claimSfx = Clip("claim"); slideSfx = Clip("slide"); menuMusic = Clip("menu_music", 60);
+    }
+
+    /// <summary>Two areas with a normal enemy and a boss each, the default weapon and bag.</summary>
+    void World()
+    {
+        difficulties[EnemyType.EASY] = Item<EnemyDifficultySo>("DIFFICULTY_EASY", "Easy", d => { d.enemyType = EnemyType.EASY; d.colorMood = new Color32(80, 200, 80, 255); d.respawnDelay = 3; });
+        difficulties[EnemyType.BOSS] = Item<EnemyDifficultySo>("DIFFICULTY_BOSS", "Boss", d => { d.enemyType = EnemyType.BOSS; d.colorMood = new Color32(255, 40, 40, 255); d.respawnDelay = 10; });
+        difficultyDb = Db("EnemyDifficultyDatabase", difficulties.Values);
+        var enemies = new List<EnemySo>();
+        EnemySo Enemy(string id, string name, long hp, EnemyType type)
+        {
+            var e = Item<EnemySo>(id, name, x => { x.hp = hp; x.enemyDifficultySo = difficulties[type]; });
+            e.enemyObj = GameplayScene.EnemyPrefab(e, this);
+            enemies.Add(e);
+            return e;
+        }
+        defaultWeapon = Item<WeaponSo>("WEAPON_STICK", "Tongkat", w => { w.eqType = EquipmentType.WEAPON; w.effectVal = 5; });
+        defaultBag = Item<BagSo>("BAG_SMALL", "Tas Kecil", b => { b.eqType = EquipmentType.BAG; b.effectVal = 50; });
+        for (int i = 1; i <= 2; i++)
+        {
+            int n = i;
+            areas.Add(Item<AreaSo>("AREA_" + n, "Desa " + n, a =>
+            {
+                a.baseEnemyHp = 20 * n; a.lvReq = 1;
+                a.moneyPrice = new CurrencyAndValue(currencies[CurrencyType.MONEY], n == 1 ? 0 : 500);
+                a.enemySos = new[] { Enemy("ENEMY_" + n, "Pocong " + n, 20 * n, EnemyType.EASY), Enemy("BOSS_" + n, "Genderuwo " + n, 20 * n, EnemyType.BOSS) };
+                a.weaponSos = n == 1 ? new WeaponSo[] { defaultWeapon } : new WeaponSo[0];
+                a.bagSos = n == 1 ? new BagSo[] { defaultBag } : new BagSo[0];
+            }));
+        }
+        areaDb = Db("AreaDatabase", areas);
+        enemyDb = Db("EnemyDatabase", enemies);
+        weaponDb = Db("WeaponDatabase", new BaseSo[] { defaultWeapon });
+        bagDb = Db("BagDatabase", new BaseSo[] { defaultBag });
+        equipmentDb = Db("EquipmentDatabase", new BaseSo[] { defaultWeapon, defaultBag });
+        petDb = Db("PetDatabase", new BaseSo[0]);
+        petMergeDb = Db("PetMergeDatabase", new BaseSo[0]);
+        petGachaDb = Db("PetGachaDatabase", new BaseSo[0]);
     }
 
     IEnumerable<BaseSo> Missions()

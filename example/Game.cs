@@ -14,6 +14,7 @@ public static class Game
     {
         Host.Reset();
         Application.persistentDataPath = Path.GetFullPath(savePath);
+        LayerMask.SetLayerName(GameplayScene.EnemyLayer, "Enemy");
         setup?.Invoke();
         Content = new Content();
         Host.RegisterScene("Boot", () => BootScene.Build(Content));
