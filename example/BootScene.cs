@@ -61,6 +61,7 @@ static class BootScene
         energy.eneryCap = 5; energy.rechargeTimeNeeded = 60; energy.rechargePricePerEnergy = 5;
         UiCanvases.Build(ui, c);
         DailyCanvases.BuildBoot(ui, c);
+        EquipmentScene.BuildBoot(ui, c); PetScene.BuildBoot(ui, c); GachaScene.BuildBoot(ui, c); StoryScene.BuildBoot(ui, c);
         Add<RealTimeManager>("RealTimeManager").startOfWeek = System.DayOfWeek.Monday;
         var time = Add<TimeManager>("TimeManager");
         Add<TutorialManager>("TutorialManager").tutorialDataBase = c.tutorialDb;

@@ -78,6 +78,7 @@ class Content
         itemDb = Db("ItemDatabase", currencies.Values);
 
         World();
+        EquipmentScene.AddContent(this); PetScene.AddContent(this); GachaScene.AddContent(this); StoryScene.AddContent(this);
         buttonSfx = Clip("button"); popupSfx = Clip("popup"); failSfx = Clip("fail"); purchaseSfx = Clip("purchase");
         claimSfx = Clip("claim"); slideSfx = Clip("slide"); menuMusic = Clip("menu_music", 60);
     }

@@ -62,6 +62,7 @@ static class GameplayScene
         sign.transform.position = new Vector3(0, 1, 0);
         sign.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
         Wire(sign.AddComponent<ClickableObj>().onClick, sign.AddComponent<ShakeCamUtility>(), "ShakeCam", 2f);
+        EquipmentScene.Build(c); PetScene.Build(c); GachaScene.Build(c); StoryScene.Build(c);
     }
 
     static GameObject BuildPlayer(Content c)
