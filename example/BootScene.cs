@@ -60,8 +60,6 @@ static class BootScene
         var energy = Add<EnergyManager>("EnergyManager");
         energy.eneryCap = 5; energy.rechargeTimeNeeded = 60; energy.rechargePricePerEnergy = 5;
         UiCanvases.Build(ui, c);
-        DailyCanvases.BuildBoot(ui, c);
-        EquipmentScene.BuildBoot(ui, c); PetScene.BuildBoot(ui, c); GachaScene.BuildBoot(ui, c); StoryScene.BuildBoot(ui, c);
         Add<RealTimeManager>("RealTimeManager").startOfWeek = System.DayOfWeek.Monday;
         var time = Add<TimeManager>("TimeManager");
         Add<TutorialManager>("TutorialManager").tutorialDataBase = c.tutorialDb;
@@ -90,6 +88,8 @@ static class BootScene
 
         Add<FirebaseAnalytic>("FirebaseAnalytic");
         Add<MouseClick>("MouseClick");
+        DailyCanvases.BuildBoot(ui, c);
+        EquipmentScene.BuildBoot(ui, c); PetScene.BuildBoot(ui, c); GachaScene.BuildBoot(ui, c); StoryScene.BuildBoot(ui, c);
     }
 
     static void BuildSharedCanvases(UIManager ui, Content c)
