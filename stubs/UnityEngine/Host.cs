@@ -70,6 +70,9 @@ namespace UnityEngine
             OnFrame?.Invoke();
             foreach (var b in behaviours.ToList()) if (b.enabledState && !b.destroyed) Call(b, "LateUpdate", null);
             Coroutine.Tick(true);
+            // Objects enabled during this frame start before the next frame's input, as in Unity.
+            foreach (var b in behaviours.ToList())
+                if (b.enabledState && !b.started && !b.destroyed) { b.started = true; CallStart(b); }
             Input.EndFrame();
             foreach (var d in destroys.ToList())
                 if (Time.time >= d.at) { destroys.Remove(d); DestroyNow(d.obj); }
@@ -177,20 +180,32 @@ namespace UnityEngine
             foreach (var c in g.transform.children.ToList()) foreach (var x in Tree(c.gameObject)) yield return x;
         }
 
-        /// <summary>Finds a live GameObject by its path from a scene root, e.g. "UIManager/PopUpMessage/OK".</summary>
+        /// <summary>Finds a live GameObject by its path from a scene root, e.g. "UIManager/PopUpMessage/OK";
+        /// "Name#2" is the second of several siblings (or roots) with that name.</summary>
         public static GameObject Find(string path)
         {
-            var parts = path.Trim('/').Split('/');
-            foreach (var s in scenes.ToList())
-                foreach (var r in s.roots.ToList())
-                {
-                    if (r.name != parts[0] || r.destroyed) continue;
-                    var t = parts.Length == 1 ? r.transform : r.transform.Find(string.Join("/", parts.Skip(1)));
-                    if (t != null) return t.gameObject;
-                }
-            return null;
+            IEnumerable<GameObject> level = Roots();
+            GameObject found = null;
+            foreach (var part in path.Trim('/').Split('/'))
+            {
+                int hash = part.LastIndexOf('#'), nth = 1;
+                string name = hash > 0 && int.TryParse(part.Substring(hash + 1), out nth) ? part.Substring(0, hash) : part;
+                if (hash <= 0 || name == part) nth = 1;
+                found = level.Where(g => g.name == name).Skip(nth - 1).FirstOrDefault();
+                if (found == null) return null;
+                level = found.transform.children.Select(c => c.gameObject).Where(g => !g.destroyed).ToList();
+            }
+            return found;
         }
-        public static string PathOf(GameObject g) => g.transform.parent == null ? g.name : PathOf(g.transform.parent.gameObject) + "/" + g.name;
+
+        public static string PathOf(GameObject g)
+        {
+            var p = g.transform.parent;
+            var siblings = p == null ? Roots().ToList() : p.children.Select(c => c.gameObject).Where(x => !x.destroyed).ToList();
+            int nth = siblings.Where(x => x.name == g.name).ToList().IndexOf(g) + 1;
+            string self = nth > 1 ? g.name + "#" + nth : g.name;
+            return p == null ? self : PathOf(p.gameObject) + "/" + self;
+        }
 
         // ---- destroy ----
         internal static void QueueDestroy(Object o, float t) => destroys.Add((o, Time.time + t));
