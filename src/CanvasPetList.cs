@@ -133,7 +133,7 @@ namespace CyneTro {
                     baseText = "Pet reached max merge tier";
                     break;
             }
-            totalPetEffectText.text = baseText;
+            mergeText.text = baseText;
         }
         public void OnMergeBtn() {
             PetManager.I.OnMergePet(selectedPetData);

@@ -220,7 +220,9 @@ namespace CyneTro
 
         public PetSo DoGachaPet(PetGachaSo petGachaSo)
         {
-            return (PetSo)UtilityCode.GetItemSoDropRateWeighted(petGachaSo.itemDropRates.ToList());
+            var petSo = (PetSo)UtilityCode.GetItemSoDropRateWeighted(petGachaSo.itemDropRates.ToList());
+            GetNewPet(petSo);
+            return petSo;
         }
     }
 }

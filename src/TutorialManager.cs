@@ -143,6 +143,7 @@ namespace CyneTro
             var tutDat = GetTutorialData(tutorSo);
 
             print("Open tutor " + tutDat.tutorialId);
+            OpenTutorPopup(tutorSo);
         }
 
 

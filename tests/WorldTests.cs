@@ -83,7 +83,7 @@ public class WorldTests
         Play.Run("key E");
         Assert.Equal(60, CurrencyManager.I.GetCurValAmount(CurrencyType.GEM));
         bool talked = false;
-        Play.Find("Area1/NPC").GetComponent<DialogueController>().onDoneSpeech.AddListener(() => talked = true);
+        Play.Find("Area1/NPC").GetComponent<DialogueController>().onStartSpeech.AddListener(() => talked = true);
         Teleport(new Vector3(4, 0, 0));
         Play.Run("click Player/InteractPrompt/Interact");
         Assert.True(talked);

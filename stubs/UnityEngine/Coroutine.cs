@@ -103,7 +103,7 @@ namespace UnityEngine
                 {
                     case WaitForSeconds w: readyTime = Time.time + w.seconds; break;
                     case WaitForEndOfFrame _: endOfFrame = true; readyFrame = Host.frame; break;
-                    case CustomYieldInstruction cy: wait = cy; readyFrame = Host.frame; break;
+                    case CustomYieldInstruction cy: wait = cy; _ = cy.keepWaiting; break; // checked at the yield, as Unity does: a realtime wait starts now
                     case AsyncOperation op: wait = op; readyFrame = Host.frame; break;
                     case Coroutine co: wait = co; readyFrame = Host.frame; break;
                     case IEnumerator nested: stack.Push(nested); continue;

@@ -40,7 +40,7 @@ namespace UnityEngine
         public float speed = 1;
         public string currentState { get; private set; }
         float stateTime;
-        bool hooked;
+        bool hooked, fresh;
 
         /// <summary>Host API: adds a state with its clip length and animation events (time, function, argument).</summary>
         public AnimatorState AddState(string name, float length, params (float time, string function, object arg)[] events)
@@ -51,7 +51,7 @@ namespace UnityEngine
             return s;
         }
 
-        public void Play(string stateName, int layer = -1, float normalizedTime = 0) { currentState = stateName; stateTime = 0; Hook(); }
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0) { currentState = stateName; stateTime = 0; fresh = true; Hook(); }
         public void CrossFade(string stateName, float duration, int layer = -1) => Play(stateName);
         public void CrossFadeInFixedTime(string stateName, float duration) => Play(stateName);
         public void SetBool(string name, bool v) => parameters[name] = v;
@@ -76,10 +76,12 @@ namespace UnityEngine
             if (!isActiveAndEnabled || currentState == null) return;
             var s = states.FirstOrDefault(x => x.name == currentState);
             float before = stateTime;
+            bool first = fresh;
             stateTime += Time.deltaTime * speed;
+            fresh = false;
             if (s == null) return;
             foreach (var e in s.events.ToList())
-                if (e.time >= before && e.time < stateTime || before == 0 && e.time == 0)
+                if (e.time >= before && e.time < stateTime || first && e.time == 0)
                     gameObject.SendMessage(e.functionName, e.argument);
         }
     }
