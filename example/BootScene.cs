@@ -90,6 +90,7 @@ static class BootScene
         Add<MouseClick>("MouseClick");
         DailyCanvases.BuildBoot(ui, c);
         EquipmentScene.BuildBoot(ui, c); PetScene.BuildBoot(ui, c); GachaScene.BuildBoot(ui, c); StoryScene.BuildBoot(ui, c);
+        SceneHelpers.BuildBoot(ui, c); UiHelpers.BuildBoot(ui, c);
     }
 
     static void BuildSharedCanvases(UIManager ui, Content c)

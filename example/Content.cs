@@ -79,6 +79,7 @@ class Content
 
         World();
         EquipmentScene.AddContent(this); PetScene.AddContent(this); GachaScene.AddContent(this); StoryScene.AddContent(this);
+        SceneHelpers.AddContent(this); UiHelpers.AddContent(this);
         buttonSfx = Clip("button"); popupSfx = Clip("popup"); failSfx = Clip("fail"); purchaseSfx = Clip("purchase");
         claimSfx = Clip("claim"); slideSfx = Clip("slide"); menuMusic = Clip("menu_music", 60);
     }

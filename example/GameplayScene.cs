@@ -63,6 +63,7 @@ static class GameplayScene
         sign.AddComponent<BoxCollider>().size = new Vector3(2, 2, 2);
         Wire(sign.AddComponent<ClickableObj>().onClick, sign.AddComponent<ShakeCamUtility>(), "ShakeCam", 2f);
         EquipmentScene.Build(c); PetScene.Build(c); GachaScene.Build(c); StoryScene.Build(c);
+        SceneHelpers.Build(c); UiHelpers.Build(c);
     }
 
     static GameObject BuildPlayer(Content c)
