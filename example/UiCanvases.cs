@@ -75,6 +75,9 @@ static class UiCanvases
 
         var recharge = Popup<CanvasRechargeEnergy>("RechargeEnergy", t);
         recharge.priceText = Text(recharge.transform, "Price");
+        var timer = recharge.gameObject.AddComponent<TimerRechargeEnergyText>();
+        timer.timerText = Text(recharge.transform, "NextEnergy");
+        timer.timerTextGo = timer.timerText.gameObject;
         Button(recharge.transform, "PayGem", "Refill", recharge, "OnPayGem");
         Button(recharge.transform, "WatchAd", "Watch Ad", recharge, "OnWatchAd");
         Object.FindObjectOfType<EnergyManager>(true).canvasRechargeEnergy = recharge.gameObject;

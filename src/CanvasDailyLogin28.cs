@@ -18,6 +18,7 @@ namespace CyneTro
             if (DailyLogin28DClaimedAmount>=28)
             { 
                 DailyLogin28DClaimedAmount = 0;
+                ClaimableDailyLogin28D = -1;
             }
             
             base.OnEnable();

@@ -45,6 +45,7 @@ namespace CyneTro
         {   
             curMilestoneIndex = ES3.Load<int>(WATCH_FREE_GEM_AD_AMOUNT, 0);
             Init();
+            UpdateUI();
         }
 
         private void Init()
@@ -72,7 +73,7 @@ namespace CyneTro
             {
                 curMilestoneIndex = 0;
             }
-            
+            Ads.ShowRewardedAd(GiveAdReward);
         }
 
         private void GiveAdReward()

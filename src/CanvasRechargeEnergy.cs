@@ -21,7 +21,7 @@ namespace CyneTro
 
         public void OnWatchAd() 
         {
-            
+            Ads.ShowRewardedAd(RefillEnergy);
         }
 
         private void RefillEnergy()

@@ -234,14 +234,6 @@ namespace CyneTro
                             {
                                 DailyLoginReward10DStreak dlRwd10D = GetComponent<DailyLoginReward10DStreak>();
 
-                                // Special rewards run their extra handler and still give the
-                                // normal reward below.
-                                if (dlRwd10D && dlRwd10D.isSpecialReward)
-                                {
-                                    canvasDailyLoginStreak10D.OnClaimSpecialReward();
-                                    
-                                }
-
                                 print("Claim the reward of 10 day streak");
                                 // The claim date is saved without time of day, so streak checks
                                 // compare whole days.
@@ -249,6 +241,14 @@ namespace CyneTro
 
                                 canvasBaseDailyLogin.DailyLogin10DStreakClaimedAmount++;
 
+                                // Special rewards give this day's reward first, then run their
+                                // extra handler, which starts a new streak with a new goal.
+                                if (dlRwd10D && dlRwd10D.isSpecialReward)
+                                {
+                                    currencyManager.GetReward(rewardDatas.baseItemDatas, true, true);
+                                    canvasDailyLoginStreak10D.OnClaimSpecialReward();
+                                    needToClaim = false;
+                                }
                             }
 
 

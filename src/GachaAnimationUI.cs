@@ -113,7 +113,7 @@ namespace CyneTro
         /// </summary>
         public void OnShowGachaResult()
         {
-            var cg = CanvasGacha.I;
+            var cg = GachaManager.I;
             base.Init();
             onStartRevealReward?.Invoke();
             resultRevealNeeded = (int)cg.curGachaAmount;
@@ -233,7 +233,7 @@ namespace CyneTro
         }
         public void ShowGachaResultParent()
         {
-            openFolderGo.SetActive(true);
+            resultParentGo.SetActive(true);
         }
 
         public void ShowGachaResult1x()

@@ -29,13 +29,13 @@ using UnityEngine.UI;
         }
 
         /// <summary>
-        /// rewardSo must already be set before Init, since the icon and frame come from it rather
-        /// than from rewardData.
+        /// The icon and frame come from rewardSo, the item of rewardData.
         /// </summary>
         public void Init(BaseItemData rewardData, AudioClip sfx)
         {
             var gm = GameManager.I;  
             this.rewardData = rewardData;
+            rewardSo = rewardData.baseItemSo;
             rewardIcon.sprite = rewardSo.icon;
 
             rewardFrame.sprite = rewardSo.RaritySo.rarityFrame;

@@ -128,6 +128,7 @@ namespace CyneTro
             var exitTime = ExitTimeSave;
             curDayTodayOnlineTimer = DayTodayOnlineTimerSave;
             curYearTodayOnlineTimer = YearTodayOnlineTimerSave;
+            CheckResetDayRealTime();
 
             print($"Exit Time {exitTime}");
             var deltaTime = DateTime.Now - exitTime;
