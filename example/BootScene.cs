@@ -91,6 +91,7 @@ static class BootScene
         DailyCanvases.BuildBoot(ui, c);
         EquipmentScene.BuildBoot(ui, c); PetScene.BuildBoot(ui, c); GachaScene.BuildBoot(ui, c); StoryScene.BuildBoot(ui, c);
         SceneHelpers.BuildBoot(ui, c); UiHelpers.BuildBoot(ui, c);
+        MissionScene.BuildBoot(ui, c);
     }
 
     static void BuildSharedCanvases(UIManager ui, Content c)

@@ -64,6 +64,7 @@ static class GameplayScene
         Wire(sign.AddComponent<ClickableObj>().onClick, sign.AddComponent<ShakeCamUtility>(), "ShakeCam", 2f);
         EquipmentScene.Build(c); PetScene.Build(c); GachaScene.Build(c); StoryScene.Build(c);
         SceneHelpers.Build(c); UiHelpers.Build(c);
+        MissionScene.Build(c);
     }
 
     static GameObject BuildPlayer(Content c)
