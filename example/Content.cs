@@ -122,20 +122,34 @@ class Content
         petGachaDb = Db("PetGachaDatabase", new BaseSo[0]);
     }
 
+    /// <summary>Four missions: spending gems (daily, achievement, a capped challenge), spending money (weekly, challenge),
+    /// pulling the gacha (daily, weekly, a challenge that ends at its max) and a challenge with several rewards.</summary>
     IEnumerable<BaseSo> Missions()
     {
-        MissionSo Mission(string id, string desc, MissionType type, params MissionGroupTypeData[] groups) =>
-            Item<MissionSo>(id, desc, m => { m.missionType = type; m.missionGroupTypeData = groups.ToList(); });
-        MissionGroupTypeData Group(MissionGroupType g, long req, CurrencyType reward, long amount) => new MissionGroupTypeData
+        const MissionGroupType DAILY = MissionGroupType.DAILY, WEEKLY = MissionGroupType.WEEKLY, CHALLENGE = MissionGroupType.CHALLENGE;
+        MissionSo Mission(string id, string desc, MissionType type, bool minus, params MissionGroupTypeData[] groups) =>
+            Item<MissionSo>(id, desc, m => { m.missionType = type; m.minusValue = minus; m.missionGroupTypeData = groups.ToList(); });
+        IncrementRewardData Reward(CurrencyType type, long amount, long inc = 0, long max = 50000) =>
+            new IncrementRewardData { rewardData = new BaseItemData(currencies[type], amount), incRewardVal = inc, maxRewardVal = max };
+        MissionGroupTypeData Group(MissionGroupType g, long req, IncrementRewardData reward, long inc = 0, long max = 0, bool infinite = true) => new MissionGroupTypeData
         {
-            missionGroupType = g, baseReqValue = req,
-            rewardData = new IncrementRewardData { rewardData = new BaseItemData(currencies[reward], amount) },
+            missionGroupType = g, baseReqValue = req, incrementReq = inc > 0, incReqValue = inc, hasMaxReqValue = max > 0, maxReqValue = max,
+            isInfiniteLoop = infinite, rewardData = reward,
         };
-        yield return Mission("MISSION_SPEND_GEM", "Spend [X] gems", MissionType.SPEND_GEM,
-            Group(MissionGroupType.CHALLENGE, 10, CurrencyType.MISSION_POINT_CHALLENGE, 5));
-        yield return Mission("MISSION_SPEND_MONEY", "Spend [X] money", MissionType.SPEND_MONEY,
-            Group(MissionGroupType.CHALLENGE, 100, CurrencyType.MISSION_POINT_CHALLENGE, 5));
-        yield return Mission("MISSION_GACHA", "Pull the gacha [X] times", MissionType.PERFORM_BASIC_GACHA,
-            Group(MissionGroupType.CHALLENGE, 1, CurrencyType.MISSION_POINT_CHALLENGE, 5));
+        yield return Mission("MISSION_SPEND_GEM", "Spend [X] gems", MissionType.SPEND_GEM, true,
+            Group(DAILY, 5, Reward(CurrencyType.MISSION_POINT_DAILY, 10)),
+            Group(MissionGroupType.ACHIEVEMENT, 10, Reward(CurrencyType.MISSION_POINT_ACHIEVEMENT, 10)),
+            Group(CHALLENGE, 5, Reward(CurrencyType.MISSION_POINT_CHALLENGE, 5, 5, 10), inc: 5, max: 15));
+        yield return Mission("MISSION_SPEND_MONEY", "Spend [X] money", MissionType.SPEND_MONEY, true,
+            Group(WEEKLY, 50, Reward(CurrencyType.MISSION_POINT_WEEKLY, 10)),
+            Group(CHALLENGE, 50, Reward(CurrencyType.MISSION_POINT_CHALLENGE, 5)));
+        yield return Mission("MISSION_GACHA", "Pull the gacha [X] times", MissionType.PERFORM_BASIC_GACHA, false,
+            Group(DAILY, 1, Reward(CurrencyType.MISSION_POINT_DAILY, 10)),
+            Group(WEEKLY, 2, Reward(CurrencyType.MISSION_POINT_WEEKLY, 20)),
+            Group(CHALLENGE, 1, Reward(CurrencyType.MISSION_POINT_CHALLENGE, 5), inc: 1, max: 3, infinite: false));
+        var several = Group(CHALLENGE, 3, new IncrementRewardData());
+        several.useMultipleReward = true;
+        several.rewardDatas = new[] { Reward(CurrencyType.GEM, 10), Reward(CurrencyType.MISSION_POINT_CHALLENGE, 10) };
+        yield return Mission("MISSION_GACHA_MORE", "Pull the gacha [X] more times", MissionType.PERFORM_BASIC_GACHA, false, several);
     }
 }

@@ -197,10 +197,12 @@ namespace CyneTro
         {
             if (curChallengeMissionDataDicts.ContainsKey(missionSo.id))
             {
-                // Raises the loop count on the shared instance, then removes it before drawing.
-                // That lets the same mission be drawn again if it is still available. Returns null
-                // when the mission is not current.
+                // Raises the loop count on the shared instance and starts its next loop from zero
+                // progress and locked, then removes it before drawing. That lets the same mission be
+                // drawn again if it is still available. Returns null when the mission is not current.
                 curChallengeMissionDataDicts[missionSo.id].loopAmount++;
+                curChallengeMissionDataDicts[missionSo.id].curProgressValue = 0;
+                curChallengeMissionDataDicts[missionSo.id].rewardClaimState = RewardClaimState.LOCKED;
                 curChallengeMissionDataDicts.Remove(missionSo.id);
                 return SetChallengeMission1();
             }
@@ -279,9 +281,12 @@ namespace CyneTro
 
         public void OnClaimMissionReward(MissionData missionData)
         {
-            // Grants the reward for the current loop count. It changes neither rewardClaimState
-            // nor loopAmount.
-            CurrencyManager.I.GetReward(missionData.GetRewardData(), true, true);
+            // Grants the reward (or, with useMultipleReward, the rewards) for the current loop
+            // count. It changes neither rewardClaimState nor loopAmount.
+            if (missionData.missionGroupTypeData.useMultipleReward)
+                CurrencyManager.I.GetReward(missionData.GetMultipleRewardValue(), true, true);
+            else
+                CurrencyManager.I.GetReward(missionData.GetRewardData(), true, true);
         }
 
         public MissionData GetMissionData(MissionSo missionSo, MissionGroupType missionGroupType)

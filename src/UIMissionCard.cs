@@ -57,9 +57,9 @@ namespace CyneTro
             {
                 if (rewardUI != null)
                 {
-                    // The single reward UI is destroyed rather than hidden; after that the
-                    // reference reads as null, which the check here allows for.
-                    Destroy(rewardUI.gameObject);
+                    // The single reward UI is hidden, so a later single-reward mission on this card
+                    // (a replaced challenge) can show it again.
+                    rewardUI.gameObject.SetActive(false);
                 }
 
                 // Rewards are read at index 0 and anything not a BaseItemData is filtered out.
@@ -70,6 +70,7 @@ namespace CyneTro
                 // Clears rewards left from a previous multiple-reward init before showing the
                 // single reward.
                 baseCanvasItemList.DestroyChild();
+                rewardUI.gameObject.SetActive(true);
                 BaseItemData temp = missionData.GetRewardData();
                 rewardUI.Init(temp);
             }
