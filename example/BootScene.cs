@@ -89,7 +89,7 @@ static class BootScene
         Add<FirebaseAnalytic>("FirebaseAnalytic");
         Add<MouseClick>("MouseClick");
         DailyCanvases.BuildBoot(ui, c);
-        EquipmentScene.BuildBoot(ui, c); PetScene.BuildBoot(ui, c); GachaScene.BuildBoot(ui, c); StoryScene.BuildBoot(ui, c);
+        StoryScene.BuildBoot(ui, c);
         SceneHelpers.BuildBoot(ui, c); UiHelpers.BuildBoot(ui, c);
         MissionScene.BuildBoot(ui, c);
     }

@@ -26,12 +26,6 @@ static class EquipmentScene
         c.areas[1].bagSos = new[] { Bag("BAG_RANSEL", "Ransel", 300, 300), Bag("BAG_KOPER", "Koper", 500, 600) };
     }
 
-    /// <summary>Boot scene parts.</summary>
-    public static void BuildBoot(UIManager ui, Content c) { }
-
-    /// <summary>Menu scene parts (inside the main menu canvas).</summary>
-    public static void BuildMenu(Transform menu, Content c) { }
-
     /// <summary>Gameplay scene parts: the equipment shop in the HUD and a model on the player for each weapon and bag.</summary>
     public static void Build(Content c)
     {

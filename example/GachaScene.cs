@@ -40,12 +40,6 @@ static class GachaScene
         c.gachaDb.baseItemList.Add(Banner.id, Banner);
     }
 
-    /// <summary>Boot scene parts.</summary>
-    public static void BuildBoot(UIManager ui, Content c) { }
-
-    /// <summary>Menu scene parts (inside the main menu canvas).</summary>
-    public static void BuildMenu(Transform menu, Content c) { }
-
     /// <summary>Gameplay scene parts, after the player, areas and HUD are built.</summary>
     public static void Build(Content c)
     {

@@ -26,8 +26,8 @@ static class MenuScene
         Button(menu.transform, "Settings", "Settings", BootScene.SettingCanvas, "SetActive", true);
         UiCanvases.BuildMenu(menu.transform, c);
         DailyCanvases.BuildMenu(menu.transform, c);
-        EquipmentScene.BuildMenu(menu.transform, c); PetScene.BuildMenu(menu.transform, c); GachaScene.BuildMenu(menu.transform, c); StoryScene.BuildMenu(menu.transform, c);
-        SceneHelpers.BuildMenu(menu.transform, c); UiHelpers.BuildMenu(menu.transform, c);
+        StoryScene.BuildMenu(menu.transform, c);
+        UiHelpers.BuildMenu(menu.transform, c);
 
         var video = Ui<VideoPlayer>("OpeningVideo");
         video.clip = c.openingVideo;

@@ -46,9 +46,6 @@ static class SceneHelpers
         ui.canvasDialogue.dialogueActorParentAnim.states.First(s => s.name == "Pop").events
             .Add(new UnityEngine.AnimationEvent { time = 0, functionName = "PlaySound", argument = PopSfx });
 
-    /// <summary>Menu scene parts (inside the main menu canvas).</summary>
-    public static void BuildMenu(Transform menu, Content c) { }
-
     /// <summary>Gameplay scene parts, after everything else is built.</summary>
     public static void Build(Content c)
     {

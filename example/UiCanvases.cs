@@ -90,7 +90,7 @@ static class UiCanvases
         shop.gemPackContent = Ui("GemPackContent", shop.transform);
         shop.itemPackContent = Ui("ItemPackContent", shop.transform);
         shop.freeGemAdContent = Ui("FreeGemAdContent", shop.transform);
-        foreach (var panel in new[] { shop.premiumContent, shop.gemPackContent, shop.itemPackContent, shop.freeGemAdContent })
+        foreach (var panel in new[] { shop.premiumContent, shop.gemPackContent, shop.itemPackContent })
             Text(panel.transform, "Empty", "Belum ada paket.");
         shop.premiumContentBtn = Button(shop.transform, "PremiumTab", "Premium", shop, "OnPremiumClick");
         shop.gemPackContentBtn = Button(shop.transform, "GemTab", "Gem", shop, "OnGemClick");

@@ -57,7 +57,7 @@ namespace CyneTro
 
         public void UpdateCurrencyAmount()
         {
-            long coinAmount = CurrencyManager.I.GetCurValAmount(currencySo);
+            long coinAmount = currencySo.currencyType == CurrencyType.ENERGY ? EnergyManager.I.Energy : CurrencyManager.I.GetCurValAmount(currencySo);
 
             UpdateCurrencyAmount(coinAmount);
            

@@ -49,8 +49,12 @@ public class UiTests
     [Fact]
     public void CurrenciesShowSpendAndPromptWhenShort()
     {
-        ToGameplay();
+        ToMenu();
+        EnergyManager.I.Energy = 2;
+        Play.Run("click CanvasMainMenu/Play");
+        Play.Run("wait 2");
         Assert.Contains("CurrencyBar/MONEY \"100\"", Play.Show());
+        Assert.Contains("CurrencyBar/ENERGY \"2\"", Play.Show());
         long spent = 0;
         CurrencyManager.I.onSpendGem.AddListener(v => spent += v);
         Assert.True(CurrencyManager.I.CanBuy(CurrencyType.GEM, 30));
