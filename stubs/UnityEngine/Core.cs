@@ -12,7 +12,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup => unscaledTime;
-        public static float timeSinceLevelLoad => time;
         public static int frameCount => Host.frame;
         public static float timeScale { get; set; } = 1;
         public static float fixedDeltaTime { get; set; } = 0.02f;
@@ -41,8 +40,6 @@ namespace UnityEngine
         public static string version { get; set; } = "1.0";
         /// <summary>Set by the host (a command-line option of the example).</summary>
         public static string persistentDataPath { get; set; } = System.IO.Path.GetFullPath("save");
-        public static bool isEditor => false;
-        public static bool isPlaying => true;
         public static int targetFrameRate { get; set; } = -1;
         public static readonly List<string> openedUrls = new List<string>();
         public static void OpenURL(string url) { openedUrls.Add(url); Console.WriteLine("[OpenURL] " + url); }

@@ -39,8 +39,6 @@ namespace UnityEngine.Playables
             set { if (value == m_PlayableAsset) return; Stop(); m_PlayableAsset = value; }
         }
         public bool playOnAwake { get => m_PlayOnAwake; set => m_PlayOnAwake = value; }
-        public DirectorWrapMode extrapolationMode { get => m_WrapMode; set => m_WrapMode = value; }
-        public DirectorUpdateMode timeUpdateMode { get => m_TimeUpdateMode; set => m_TimeUpdateMode = value; }
         public PlayState state { get; private set; } = PlayState.Paused;
         public double duration => m_PlayableAsset ? m_PlayableAsset.duration : 0;
 

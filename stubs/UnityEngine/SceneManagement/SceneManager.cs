@@ -22,7 +22,6 @@ namespace UnityEngine.SceneManagement
         public int buildIndex => data?.buildIndex ?? -1;
         public bool isLoaded => data != null && data.loaded;
         public bool IsValid() => data != null;
-        public int rootCount => data?.roots.Count ?? 0;
         public GameObject[] GetRootGameObjects() => data?.roots.Where(r => !r.destroyed).ToArray() ?? new GameObject[0];
         public static bool operator ==(Scene a, Scene b) => a.data == b.data;
         public static bool operator !=(Scene a, Scene b) => a.data != b.data;
@@ -33,13 +32,10 @@ namespace UnityEngine.SceneManagement
     public static class SceneManager
     {
         internal static readonly List<(AsyncOperation op, Action run)> pending = new List<(AsyncOperation, Action)>();
-        public static event UnityEngine.Events.UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
-        public static int sceneCount => Host.scenes.Count(s => s.loaded && s != Host.dontDestroyScene);
         public static Scene GetActiveScene() => new Scene(Host.activeScene);
         public static bool SetActiveScene(Scene s) { if (!s.isLoaded) return false; Host.activeScene = s.data; return true; }
         public static Scene GetSceneByName(string name) => new Scene(Host.scenes.LastOrDefault(s => s.name == name && s.loaded));
-        public static Scene GetSceneAt(int i) => new Scene(Host.scenes.Where(s => s.loaded && s != Host.dontDestroyScene).ElementAt(i));
 
         static int IndexOf(string name)
         {
@@ -100,7 +96,6 @@ namespace UnityEngine.SceneManagement
             data.loaded = true;
             if (mode == LoadSceneMode.Single || Host.activeScene == null) Host.activeScene = data;
             foreach (var r in data.roots.ToList()) Host.ActivateTree(r);
-            sceneLoaded?.Invoke(new Scene(data), mode);
         }
     }
 }
