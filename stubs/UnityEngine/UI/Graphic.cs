@@ -1,4 +1,4 @@
-// Stand-in for Unity's UI Graphic and MaskableGraphic: the serialized colour and raycast-target flag shared by images and texts.
+// Stand-in for Unity's UI Graphic and MaskableGraphic: the serialized colour shared by images and texts.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
