@@ -36,9 +36,9 @@ static class MissionScene
         m.itemPrefab = Card();
         m.resetDailyText = Reset(m.transform, "ResetDaily", "Reset harian: ", RealTimeResetType.DAILY);
         m.resetWeeklyText = Reset(m.transform, "ResetWeekly", "Reset mingguan: ", RealTimeResetType.WEEKLY);
-        m.missionBigRewardChainDaily = Chain(m.transform, "DailyChain", c, CurrencyType.MISSION_POINT_DAILY,
+        m.missionBigRewardChainDaily = Chain(m.transform, "DailyChain", c, CurrencyType.MISSION_POINT_DAILY, MissionGroupType.DAILY,
             (10, new BaseItemData(c.currencies[CurrencyType.GEM], 10)), (20, new BaseItemData(c.currencies[CurrencyType.GACHA_COUPON_PREMIUM], 1)));
-        m.missionBigRewardChainWeekly = Chain(m.transform, "WeeklyChain", c, CurrencyType.MISSION_POINT_WEEKLY,
+        m.missionBigRewardChainWeekly = Chain(m.transform, "WeeklyChain", c, CurrencyType.MISSION_POINT_WEEKLY, MissionGroupType.WEEKLY,
             (10, new BaseItemData(c.currencies[CurrencyType.MONEY], 200)), (30, new BaseItemData(c.currencies[CurrencyType.GEM], 30)));
         m.challengeBigRewardUI = BigReward(m.transform, "ChallengeBigReward", "Kumpulkan [X] poin tantangan", c, CurrencyType.MISSION_POINT_CHALLENGE, 10,
             new BaseItemData(c.currencies[CurrencyType.GEM], 50), new BaseItemData(c.currencies[CurrencyType.GACHA_COUPON_PREMIUM], 1));
@@ -94,10 +94,11 @@ static class MissionScene
     });
 
     /// <summary>A reward chain over one mission-point currency: a button per milestone with its reward preview, red dot and claimed mark.</summary>
-    static UIMissionBigRewardChain Chain(Transform parent, string name, Content c, CurrencyType points, params (long req, BaseItemData reward)[] steps)
+    static UIMissionBigRewardChain Chain(Transform parent, string name, Content c, CurrencyType points, MissionGroupType group, params (long req, BaseItemData reward)[] steps)
     {
         var chain = Ui<UIMissionBigRewardChain>(name, parent, false);
         chain.curSo = c.currencies[points];
+        chain.missionGroupType = group;
         chain.missionPointIcon = Ui<Image>("Icon", chain.transform);
         chain.missionPointText = Text(chain.transform, "Points");
         chain.missionBigRewardProgressSlider = Ui<Slider>("Slider", chain.transform);

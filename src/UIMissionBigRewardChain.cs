@@ -18,6 +18,7 @@ namespace CyneTro
 
         public CurrencySo curSo;
         public CurrencyAndValue curVal;
+        public MissionGroupType missionGroupType;
 
         private void OnEnable()
         {

@@ -15,6 +15,7 @@ namespace CyneTro
         public long valueReq;
         public BaseItemData rewardData;
         public UIMissionBigRewardChain uiMssionBigRewardChain;
+        private int ChestIndex => System.Array.IndexOf(uiMssionBigRewardChain.UIMissionBigRewardChainButtons, this);
 
         protected override void Awake()
         {
@@ -25,6 +26,9 @@ namespace CyneTro
         public void Init(UIMissionBigRewardChain uiMssionBigRewardChain)
         {
             this.uiMssionBigRewardChain = uiMssionBigRewardChain;
+            // A chest saved as claimed for this chain's group starts as claimed.
+            if (MissionManager.I.GetChestClaimedList(uiMssionBigRewardChain.missionGroupType).Contains(ChestIndex))
+                rewardClaimState = RewardClaimState.ALREADY_CLAIMED;
             SetRewardClaimState();
         }
 
@@ -80,6 +84,7 @@ namespace CyneTro
             // The reward granted is whatever the card UI currently holds, which Awake set from
             // rewardData.
             CurrencyManager.I.GetReward(rewardItemCardUI.baseItemData, true, true);
+            MissionManager.I.OnClaimMissionChest(uiMssionBigRewardChain.missionGroupType, ChestIndex);
             // The state is set after granting, so a second click lands in the ALREADY_CLAIMED
             // branch and only toggles the preview.
             rewardClaimState = RewardClaimState.ALREADY_CLAIMED;

@@ -93,6 +93,14 @@ public class MissionTests
         Assert.Equal(55, Amount(CurrencyType.GEM));
         Assert.Contains(M + "DailyChain/Chest1/Claimed", Play.Show());
         Assert.Contains(M + "DailyChain/Chest1/Reward/Amount \"10X\"", Play.Show());
+        // The claim is saved: after a restart the chest starts claimed and pays nothing more.
+        Play.Run("quit");
+        WorldTests.ToGameplay(Play.SaveDir);
+        Play.Run("click CanvasHUD/Missions");
+        Play.Run("click " + M + "Tabs/Daily");
+        Assert.Contains(M + "DailyChain/Chest1/Claimed", Play.Show());
+        Play.Run("click " + M + "DailyChain/Chest1");
+        Assert.Equal(55, Amount(CurrencyType.GEM));
         Play.Run("click " + M + "Tabs/Challenge");
         Assert.Contains(M + "ChallengeBigReward/Description \"Kumpulkan 10 poin tantangan\"", Play.Show());
         Assert.DoesNotContain(M + "ChallengeBigReward/Claim", Play.Show());
