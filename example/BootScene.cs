@@ -60,7 +60,7 @@ static class BootScene
         var energy = Add<EnergyManager>("EnergyManager");
         energy.eneryCap = 5; energy.rechargeTimeNeeded = 60; energy.rechargePricePerEnergy = 5;
         UiCanvases.Build(ui, c);
-        Add<RealTimeManager>("RealTimeManager").startOfWeek = System.DayOfWeek.Monday;
+        Add<RealTimeManager>("RealTimeManager");
         var time = Add<TimeManager>("TimeManager");
         Add<TutorialManager>("TutorialManager").tutorialDataBase = c.tutorialDb;
         var missions = Add<MissionManager>("MissionManager");

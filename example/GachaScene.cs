@@ -29,7 +29,7 @@ static class GachaScene
             g.gachaActionName = Str("Tarik");
             g.dropTable = new List<WeightedRarityDrop> { Drop(RarityType.BASIC, 70), Drop(RarityType.RARE, 25), Drop(RarityType.EPIC, 4.5f), Drop(RarityType.LEGENDARY, 0.5f) };
             g.allRewardSos = new List<BaseItemSo> { Reward("GACHA_MONEY", "Kantong Koin", CurrencyType.MONEY, RarityType.BASIC),
-                Reward("GACHA_ENERGY", "Botol Energi", CurrencyType.ENERGY, RarityType.RARE), Reward("GACHA_COUPON", "Kupon Premium", CurrencyType.GACHA_COUPON_PREMIUM, RarityType.EPIC) };
+                Reward("GACHA_GEM", "Kantong Permata", CurrencyType.GEM, RarityType.RARE), Reward("GACHA_COUPON", "Kupon Premium", CurrencyType.GACHA_COUPON_PREMIUM, RarityType.EPIC) };
             g.price = new CurrencyAndValue(c.currencies[CurrencyType.GEM], 5);
             g.allGachaAmounts = new List<GachaAmount> { GachaAmount.GACHA_1X, GachaAmount.GACHA_10X };
             g.gachaPityDatas = new List<GachaPityData> { new GachaPityData { raritySo = c.rarities[RarityType.EPIC], pityNeeded = 10 },

@@ -129,7 +129,7 @@ namespace CyneTro
 
 
             DailyLogin10DStreakClaimedAmount = 0;
-            ClaimableDailyLogin10DStreak = 0;
+            ClaimableDailyLogin10DStreak = -1;
             // -1 makes Init choose a new random goal.
             CurFinalRewardIndex10DLoginStreak = -1;
 

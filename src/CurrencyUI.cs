@@ -44,6 +44,11 @@ namespace CyneTro
 
             //When value of coins change is called, change the ui
             currencyManager.onCurValChanges.AddListener(OnCurValChanges);
+            // Energy lives in EnergyManager, which reports its own changes.
+            if (currencySo.currencyType == CurrencyType.ENERGY)
+            {
+                EnergyManager.I.onEnergyChangesLong.AddListener(UpdateCurrencyAmount);
+            }
         }
 
         public void OnCurValChanges(CurrencyAndValue curVal)

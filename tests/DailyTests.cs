@@ -87,6 +87,15 @@ public class DailyTests
         Assert.Contains("Day10/Rewards/Reward(Clone)/Name \"Premium Coupon\"", Play.Show());
         Assert.Equal(new[] { 0 }, ES3.Load<int[]>("SPECIAL_REWARD_DAILY_LOGIN_10D_STREAK_CLAIMED_IDS"));
         Assert.Equal(Today, ES3.Load<DateTime>(CanvasDailyLoginStreak10D.DAILY_LOGIN_10D_STREAK_TIME_CLAIM));
+        // The new streak's first day waits for the next day's start, also when the panel is reopened.
+        Assert.Equal(new string('L', 10), Marks(days, 10));
+        Play.Run("click CanvasMainMenu/Streak10D/Close");
+        Play.Run("click CanvasMainMenu/Streak10DButton");
+        Assert.Equal(new string('L', 10), Marks(days, 10));
+        Play.Run("quit");
+        StartWith(Play.SaveDir);
+        Play.Run("click CanvasMainMenu/Streak10DButton");
+        Assert.Equal("C" + new string('L', 9), Marks(days, 10));
 
         // All goals claimed: the default one.
         StartWith(null, ("DAILY_LOGIN_10D_STREAK_CLAIMED_AMOUNT", 9), ("CLAIMABLE_DAILY_LOGIN_10D_STREAK", 8), ("CUR_FINAL_REWARD_INDEX_10D_LOGIN_STREAK", 1),
@@ -141,7 +150,7 @@ public class DailyTests
         lastChecked.SetValue(rt, Today.AddDays(-1));
         Play.Run("wait 1");
         Assert.Equal((1, 1), (day, resetDay));
-        Assert.Equal((Today.DayOfWeek == DayOfWeek.Monday ? 1 : 0, Today.Day == 1 ? 1 : 0, Today.DayOfYear == 1 ? 1 : 0), (week, month, year));
+        Assert.Equal((Today.DayOfWeek == DayOfWeek.Sunday ? 1 : 0, Today.Day == 1 ? 1 : 0, Today.DayOfYear == 1 ? 1 : 0), (week, month, year));
         Assert.False(ES3.Load<bool>("HAS_CHECK_DAILY_LOGIN_7D_TODAY"));
         Assert.Contains("AutoPopup/Text \"Hari baru!", Play.Show());
         Play.Run("wait 1");
@@ -187,6 +196,15 @@ public class DailyTests
         Assert.Equal((2L, 5L), (EnergyManager.I.Energy, Amount(CurrencyType.GEM)));
         Play.Run("click UIManager/RechargeEnergy/WatchAd");
         Assert.Equal(5, EnergyManager.I.Energy);
+
+        // The HUD shows a recharge at once.
+        EnergyManager.I.Energy = 2;
+        Play.Run("click UIManager/RechargeEnergy/Close");
+        Play.Run("click CanvasMainMenu/Play");
+        Play.Run("wait 2");
+        Assert.Contains("CurrencyBar/ENERGY \"2\"", Play.Show());
+        Play.Run("wait 61");
+        Assert.Contains("CurrencyBar/ENERGY \"3\"", Play.Show());
     }
 
     [Fact]

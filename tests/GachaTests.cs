@@ -12,6 +12,7 @@ public class GachaTests
     static long Amount(CurrencyType t) => CurrencyManager.I.GetCurValAmount(t);
     static GachaPityData[] Pity => GachaManager.I.GetGachaData(GachaScene.Banner).gachaPityDatas.ToArray();
     static BaseItemSo Reward(string id) => GachaScene.Banner.allRewardSos.First(r => r.id == id);
+    internal static long DrawnGems => GachaManager.I.rewardDatas.Count(r => r.id == "GACHA_GEM");
 
     [Fact]
     public void BannerShowsPricesAndPityAndAPullDrawsCreditsAndSavesOnce()
@@ -27,12 +28,12 @@ public class GachaTests
         int saves = 0, starts = 0;
         SaveManager.I.onSave.AddListener(() => saves++);
         GachaManager.I.onStartGacha.AddListener(() => starts++);
-        var before = new[] { CurrencyType.MONEY, CurrencyType.ENERGY, CurrencyType.GACHA_COUPON_PREMIUM }.ToDictionary(t => t, Amount);
+        var before = new[] { CurrencyType.MONEY, CurrencyType.GEM, CurrencyType.GACHA_COUPON_PREMIUM }.ToDictionary(t => t, Amount);
         Play.Run("click " + G + "Content/GACHA_10X");
         var rewards = GachaManager.I.rewardDatas;
-        Assert.Equal((0L, 10, 1, 1), (Amount(CurrencyType.GEM), rewards.Count, saves, starts));
+        Assert.Equal((10, 1, 1), (rewards.Count, saves, starts));
         foreach (var t in before.Keys)
-            Assert.Equal(before[t] + rewards.Count(r => ((CurrencySo)r.baseItemSo).currencyType == t), Amount(t));
+            Assert.Equal(before[t] - (t == CurrencyType.GEM ? 50 : 0) + rewards.Count(r => ((CurrencySo)r.baseItemSo).currencyType == t), Amount(t));
     }
 
     [Fact]
@@ -40,10 +41,11 @@ public class GachaTests
     {
         OpenGacha();
         Play.Run("click " + G + "Content/GACHA_1X");
-        Assert.Equal((45L, 1), (Amount(CurrencyType.GEM), Pity[0].pityAmount));
+        long drawn = DrawnGems;
+        Assert.Equal((45L + drawn, 1), (Amount(CurrencyType.GEM), Pity[0].pityAmount));
         Play.Run("click " + G + "Content/GACHA_10X");
         Assert.Contains("Not Enough Gem!", Play.Show());
-        Assert.Equal((45L, 0, 1), (Amount(CurrencyType.GEM), GachaManager.I.rewardDatas.Count, Pity[0].pityAmount));
+        Assert.Equal((45L + drawn, 0, 1), (Amount(CurrencyType.GEM), GachaManager.I.rewardDatas.Count, Pity[0].pityAmount));
     }
 
     [Fact]
@@ -103,7 +105,7 @@ public class GachaTests
         OpenGacha();
         Play.Run("click " + G + "RewardDetail");
         var items = Play.Find(G + "CanvasGachaRewardDetail/Items").transform.Cast<Transform>();
-        Assert.Equal(new[] { "GACHA_COUPON", "GACHA_ENERGY", "GACHA_MONEY" }, items.Select(i => i.GetComponent<BaseItemUI>().baseItemSo.id));
+        Assert.Equal(new[] { "GACHA_COUPON", "GACHA_GEM", "GACHA_MONEY" }, items.Select(i => i.GetComponent<BaseItemUI>().baseItemSo.id));
         Assert.Contains("DropRate \"<color=#C8C8C8>BASIC: 70.0%</color>\n<color=#3C78FF>RARE: 25.0%</color>\n"
             + "<color=#AA3CDC>EPIC: 4.5%</color>\n<color=#FFB400>LEGENDARY: 0.5%</color>\"", Play.Show());
     }

@@ -16,11 +16,14 @@ public class MissionTests
     static string[] State() => new[] { DAILY, WEEKLY, CHALLENGE, ACHIEVEMENT }.SelectMany(g => Mm.GetMissionDataDict(g).Values
         .Select(d => $"{g} {d.id} {d.curProgressValue} {d.loopAmount} {d.rewardClaimState}")).Concat(Mm.curChallengeMissionDataDicts.Keys.OrderBy(k => k)).ToArray();
 
+    static long drawnGems;
+
     static void Pull(int times)
     {
+        drawnGems = 0;
         Play.Run("click CanvasHUD/Gacha");
         Play.Run("toggle " + G + "SkipAnimation");
-        for (int i = 0; i < times; i++) { Play.Run("click " + G + "Content/GACHA_1X"); Play.Run("wait 2"); Play.Run("click CanvasHUD/GachaAnimationUI/Exit"); }
+        for (int i = 0; i < times; i++) { Play.Run("click " + G + "Content/GACHA_1X"); Play.Run("wait 2"); drawnGems += GachaTests.DrawnGems; Play.Run("click CanvasHUD/GachaAnimationUI/Exit"); }
         Play.Run("click " + G + "Close");
     }
 
@@ -71,7 +74,7 @@ public class MissionTests
         Assert.Contains(Card("GACHA_MORE") + "/Rewards/RewardCard(Clone)#2/Amount \"10X\"", Play.Show());
         Play.Run("click " + Card("GACHA_MORE") + "/Claim");
         Play.Run("click " + Card("SPEND_GEM") + "/Claim");
-        Assert.Equal((45L, 15L), (Amount(CurrencyType.GEM), Amount(CurrencyType.MISSION_POINT_CHALLENGE)));
+        Assert.Equal((45L + drawnGems, 15L), (Amount(CurrencyType.GEM), Amount(CurrencyType.MISSION_POINT_CHALLENGE)));
         shown = Play.Show();
         Assert.Contains(Card("SPEND_GEM") + "/Description \"Spend 10 gems\"", shown);
         Assert.Contains(Card("SPEND_GEM") + "/Progress \"0/10\"", shown);
@@ -90,7 +93,7 @@ public class MissionTests
         Assert.DoesNotContain("Chest2/RedDot", shown);
         Play.Run("click " + M + "DailyChain/Chest1");
         Play.Run("click " + M + "DailyChain/Chest1");
-        Assert.Equal(55, Amount(CurrencyType.GEM));
+        Assert.Equal(55 + drawnGems, Amount(CurrencyType.GEM));
         Assert.Contains(M + "DailyChain/Chest1/Claimed", Play.Show());
         Assert.Contains(M + "DailyChain/Chest1/Reward/Amount \"10X\"", Play.Show());
         // The claim is saved: after a restart the chest starts claimed and pays nothing more.
@@ -100,7 +103,7 @@ public class MissionTests
         Play.Run("click " + M + "Tabs/Daily");
         Assert.Contains(M + "DailyChain/Chest1/Claimed", Play.Show());
         Play.Run("click " + M + "DailyChain/Chest1");
-        Assert.Equal(55, Amount(CurrencyType.GEM));
+        Assert.Equal(55 + drawnGems, Amount(CurrencyType.GEM));
         Play.Run("click " + M + "Tabs/Challenge");
         Assert.Contains(M + "ChallengeBigReward/Description \"Kumpulkan 10 poin tantangan\"", Play.Show());
         Assert.DoesNotContain(M + "ChallengeBigReward/Claim", Play.Show());
@@ -108,7 +111,7 @@ public class MissionTests
         Assert.Contains(M + "ChallengeBigReward/Progress \"10/10\"", Play.Show());
         long coupons = Amount(CurrencyType.GACHA_COUPON_PREMIUM);
         Play.Run("click " + M + "ChallengeBigReward/Claim");
-        Assert.Equal((0L, 105L, coupons + 1), (Amount(CurrencyType.MISSION_POINT_CHALLENGE), Amount(CurrencyType.GEM), Amount(CurrencyType.GACHA_COUPON_PREMIUM)));
+        Assert.Equal((0L, 105L + drawnGems, coupons + 1), (Amount(CurrencyType.MISSION_POINT_CHALLENGE), Amount(CurrencyType.GEM), Amount(CurrencyType.GACHA_COUPON_PREMIUM)));
         Assert.DoesNotContain(M + "ChallengeBigReward/Claim", Play.Show());
     }
 
