@@ -31,6 +31,7 @@ namespace CyneTro {
         private void Start() {
             PetManager.I.onSelectPet.AddListener(OnSelectPet);
             PetManager.I.onEquipPet.AddListener(OnEquipPet);
+            PetManager.I.onUnequipPet.AddListener(OnEquipPet);
             PetManager.I.onDeletePet.AddListener(OnDeletePet);
         }
 
@@ -40,6 +41,7 @@ namespace CyneTro {
         private void OnDestroy() {
             PetManager.I.onSelectPet.RemoveListener(OnSelectPet);
             PetManager.I.onEquipPet.RemoveListener(OnEquipPet);
+            PetManager.I.onUnequipPet.RemoveListener(OnEquipPet);
             PetManager.I.onDeletePet.RemoveListener(OnDeletePet);
         }
         
@@ -62,7 +64,7 @@ namespace CyneTro {
             selectedGo.SetActive(this.petData.key == petData.key);
         }
         /// <summary>
-        /// Any equip event re-reads this pet's own isEquipped flag.
+        /// Any equip or unequip event re-reads this pet's own isEquipped flag.
         /// </summary>
         public void OnEquipPet(PetData petData) {
             CheckOnEquip();

@@ -67,7 +67,10 @@ public class PetTests
         Play.Run("click " + List + "List/PetBtn(Clone)");
         Assert.Contains("Detail/Tier \"Teen\"", Play.Show());
         Play.Run("click " + List + "Detail/Unequip");
-        Assert.Contains("Total \"Dmg x3\"", Play.Show());
+        shown = Play.Show();
+        Assert.Contains("Total \"Dmg x3\"", shown);
+        Assert.DoesNotContain("List/PetBtn(Clone)/Equipped", shown);
+        Assert.Contains("List/PetBtn(Clone)#2/Equipped/Text \"Equipped\"", shown);
         Assert.Contains("Detail/Equip \"Equip\"", Play.Show());
         Assert.Equal(10 + 5 * 3, GameplayManager.I.Dmg());
         Assert.Equal(1, Followers.childCount);
