@@ -1,6 +1,6 @@
 // [helpers] UI helpers, files and links, items: the loading indicator's dots on the boot fade's events, the owned-item
-// record and the save button (Boot); the "Lainnya" popup with its tabs, sub-menus, pet cards (sort, focus, drag) and
-// community link (Menu); the bag-space bars, the screenshot button and the new-area cutscene (Gameplay).
+// record and the save button (Boot); the "Lainnya" popup with its tabs, sub-menus, pet cards (sort, focus, drag),
+// community link and the Gameplay scene's load and unload buttons (Menu); the bag-space bars, the screenshot button and the new-area cutscene (Gameplay).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -57,6 +57,10 @@ static class UiHelpers
         Wire(fade.onFinishFadeOut, more.gameObject, "SetActive", false);
         Button(more.transform, "Close", "Close", fade, "DoFadeOut", 0.3f);
         Button(menu, "Lainnya", "Lainnya", more.gameObject, "SetActive", true);
+        // The game's scene wrapper: loads the Gameplay scene additively behind the load indicator, and unloads it.
+        var scenes = more.gameObject.AddComponent<SceneLoadUtility>();
+        Button(more.transform, "LoadScene", "Muat Gameplay", scenes, "LoadScene", c.sceneGameplay);
+        Button(more.transform, "UnloadScene", "Lepas Gameplay", scenes, "UnloadScene", c.sceneGameplay);
         var subMenus = more.gameObject.AddComponent<CanvasSubMenuController>();
         var koleksi = Ui("Koleksi", more.transform);
         var komunitas = Ui("Komunitas", more.transform);

@@ -37,6 +37,29 @@ public class MenuTests
     }
 
     [Fact]
+    public void LainnyaButtonsLoadTheGameplaySceneOnceBehindTheIndicatorAndUnloadIt()
+    {
+        const string L = "CanvasMainMenu/CanvasLainnya/";
+        ToMenu();
+        Play.Run("click CanvasMainMenu/Lainnya");
+        Play.Run("wait 0.5");
+        Play.Run("click " + L + "LoadScene");
+        Play.Run("wait 0.3");
+        Assert.True(CanvasFadeSceneManager.I.animFadeInOutUtility.canvasGroup.alpha > 0.5f);
+        Play.Run("click " + L + "LoadScene");
+        Play.Run("wait 2");
+        Assert.Equal(("Menu", true, 0f), (SceneManager.GetActiveScene().name, SceneManager.GetSceneByName("Gameplay").isLoaded,
+            CanvasFadeSceneManager.I.animFadeInOutUtility.canvasGroup.alpha));
+        Play.Run("click " + L + "LoadScene");
+        Play.Run("wait 2");
+        Assert.Single(Object.FindObjectsOfType<GameplayManager>());
+        Play.Run("click " + L + "UnloadScene");
+        Play.Run("wait 1");
+        Assert.False(SceneManager.GetSceneByName("Gameplay").isLoaded);
+        Assert.DoesNotContain("CanvasHUD/", Play.Show());
+    }
+
+    [Fact]
     public void OpeningVideoEndsIntoTheMenu()
     {
         Play.Start(bootSeconds: 2.5f);
