@@ -6,11 +6,12 @@ using System.Linq;
 using System.Text;
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Commands
 {
-    public const string Help = "commands: show | click PATH | type PATH TEXT | slide PATH VALUE | toggle PATH | key KEY | axis NAME VALUE | mouse X Y | wait SECONDS | quit";
+    public const string Help = "commands: show | click PATH | type PATH TEXT | slide PATH VALUE | toggle PATH | key KEY | axis NAME VALUE | mouse X Y | drag PATH DX DY | wait SECONDS | quit";
 
     /// <summary>Runs one command and returns what it prints. Every command but show lets one frame pass.</summary>
     public static string Run(string line)
@@ -52,6 +53,18 @@ public static class Commands
                 Input.mousePosition = new Vector3(float.Parse(arg, CultureInfo.InvariantCulture), float.Parse(rest, CultureInfo.InvariantCulture), 0);
                 Input.PressKey(KeyCode.Mouse0);
                 result = "tapped " + arg + " " + rest;
+                break;
+            case "drag":
+                // A finger drag as the event system sends it: begin-drag, one drag by (DX, DY) pixels, end-drag.
+                var dragged = Find<RectTransform>(arg);
+                if (dragged == null) return "no UI object at " + arg;
+                var delta = rest.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                var pointer = new PointerEventData { delta = new Vector2(delta[0], delta[1]) };
+                foreach (var h in dragged.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(pointer);
+                foreach (var h in dragged.GetComponents<IDragHandler>()) h.OnDrag(pointer);
+                var droppedAt = dragged.anchoredPosition;
+                foreach (var h in dragged.GetComponents<IEndDragHandler>()) h.OnEndDrag(pointer);
+                result = $"dragged {arg} to {droppedAt}, now at {dragged.anchoredPosition}";
                 break;
             case "wait":
                 Host.Wait(float.Parse(arg, CultureInfo.InvariantCulture));

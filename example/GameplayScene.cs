@@ -182,7 +182,8 @@ static class GameplayScene
         Wire(player.onPlayerInRange, enemy, "EnableCanvas", true);
         Wire(player.onPlayerOutRange, enemy, "EnableCanvas", false);
         var drop = e.AddComponent<GiveRandomReward>();
-        drop.allItemSoDropRates = new[] { new WeightedItemSoDropRate(c.currencies[CurrencyType.MONEY_BAG], 100, new Vector2(5 * (float)so.hp / 20, 10 * (float)so.hp / 20)) };
+        drop.allItemSoDropRates = new[] { new WeightedItemSoDropRate(c.currencies[CurrencyType.MONEY_BAG], 100, new Vector2(5 * (float)so.hp / 20, 10 * (float)so.hp / 20)),
+            new WeightedItemSoDropRate(c.currencies[CurrencyType.GEM], 30, new Vector2(1, 4)) };
         Wire(health.onDead, drop, "GiveReward");
         return enemy;
     });

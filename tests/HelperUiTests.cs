@@ -5,7 +5,6 @@ using System.Linq;
 using CyneTro;
 using TMPro;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.Playables;
 using Xunit;
 
@@ -36,17 +35,15 @@ public class HelperUiTests
         Play.Run("click " + M + "Koleksi/List/PET_KUCING");
         Assert.Equal(new[] { M + "Koleksi/List/PET_KUCING/Focus \"Dipilih\"" }, Play.Show().Split('\n').Where(l => l.Contains("Focus")).Select(l => l[7..]));
 
-        // A drag as the event system sends it, on a canvas scaled by 2: moved by delta / 2 while held, back home on drop.
+        // A typed finger drag on a canvas scaled by 2: moved by delta / 2 while held (the hint shows), back home on drop.
         Play.Find("CanvasMainMenu").GetComponent<Canvas>().scaleFactor = 2;
         var card = Play.Find(M + "Koleksi/List/PET_NAGA").GetComponent<DragAndDropUI>();
         var rect = (RectTransform)card.transform;
         var home = rect.anchoredPosition;
-        card.OnBeginDrag(new PointerEventData());
-        card.OnDrag(new PointerEventData { delta = new Vector2(40, -20) });
-        Assert.Equal(home + new Vector2(20, -10), rect.anchoredPosition);
-        Assert.Contains("Koleksi/DropHint", Play.Show());
-        card.OnEndDrag(new PointerEventData());
-        Assert.Equal((home, Vector3.one), (rect.anchoredPosition, rect.localScale));
+        bool hintShown = false;
+        card.onBeginDrag.AddListener(() => hintShown = Play.Find(M + "Koleksi/DropHint").activeSelf);
+        Assert.Equal($"dragged {M}Koleksi/List/PET_NAGA to {home + new Vector2(20, -10)}, now at {home}", Play.Run("drag " + M + "Koleksi/List/PET_NAGA 40 -20"));
+        Assert.Equal((true, home, Vector3.one), (hintShown, rect.anchoredPosition, rect.localScale));
         Assert.DoesNotContain("Koleksi/DropHint", Play.Show());
         Play.Run("click " + M + "Close");
         Play.Run("wait 0.3");
@@ -137,6 +134,11 @@ public class HelperUiTests
         Assert.Equal(new[] { ("GEM", 1L), ("ENERGY", 1L) }, UtilityCode.GetRandomItemRewards(rates).Select(d => (d.id, d.amount)));
         var drop = Game.Content.areas[0].enemySos[0].enemyObj.GetComponent<GiveRandomReward>();
         Assert.Equal(new[] { ("GEM", 3L), ("ENERGY", 3L) }, drop.GetItemRewards(rates).Select(d => (d.id, d.amount)));
+        // The enemy's own table: the money bag on every kill, a few gems on some kills only.
+        var kills = Enumerable.Range(0, 100).Select(_ => drop.GetItemRewards(drop.allItemSoDropRates).Select(d => d.id).ToArray()).ToList();
+        Assert.All(kills, k => Assert.Equal("MONEY_BAG", k[0]));
+        Assert.Contains(kills, k => k.Length == 1);
+        Assert.Contains(kills, k => k.Length == 2 && k[1] == "GEM");
 
         ES3.Save(owned.KEY_SAVE, new List<BaseData> { new BaseData { id = "PET_NAGA" }, new BaseData { id = "GEM" } });
         Play.Run("quit");
