@@ -1,6 +1,7 @@
 // [helpers] UI helpers, files and links, items: the loading indicator's dots on the boot fade's events, the owned-item
 // record and the save button (Boot); the "Lainnya" popup with its tabs, sub-menus, pet cards (sort, focus, drag),
-// community link and the Gameplay scene's load and unload buttons (Menu); the bag-space bars, the screenshot button and the new-area cutscene (Gameplay).
+// community link and the Gameplay scene's load and unload buttons (Menu); the bag-space bars, the screenshot button
+// and the new-area cutscene (Gameplay).
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
