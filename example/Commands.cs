@@ -58,7 +58,7 @@ public static class Commands
                 // A finger drag as the event system sends it: begin-drag, one drag by (DX, DY) pixels, end-drag.
                 var dragged = Find<RectTransform>(arg);
                 if (dragged == null) return "no UI object at " + arg;
-                var delta = rest.Split(' ').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                var delta = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
                 var pointer = new PointerEventData { delta = new Vector2(delta[0], delta[1]) };
                 foreach (var h in dragged.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(pointer);
                 foreach (var h in dragged.GetComponents<IDragHandler>()) h.OnDrag(pointer);
