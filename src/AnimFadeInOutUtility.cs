@@ -32,6 +32,7 @@ namespace CyneTro
 
         void OnEnable()
         {
+            onEnable?.Invoke();
             if (!doFadeInOnEnable)
                 return;
 
@@ -63,6 +64,9 @@ namespace CyneTro
             canvasGroup.interactable = false;
             // SetUpdate(true) runs the tween on unscaled time, so it still plays when
             // Time.timeScale is 0.
+            // A running fade on this group is killed, so only the newest fade drives alpha and
+            // completes.
+            canvasGroup.DOKill();
             canvasGroup.DOFade(0, floatDuration).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() =>
             {
                 // The passed callback runs before the onFinishFadeOut UnityEvent.
@@ -78,6 +82,7 @@ namespace CyneTro
             canvasGroup.alpha = 0; //opacity             			            				
             canvasGroup.blocksRaycasts = false;
             canvasGroup.interactable = false;
+            canvasGroup.DOKill();
             canvasGroup.DOFade(1, floatDuration).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() =>
             {
                 // Input is re-enabled only once the fade-in completes.

@@ -50,6 +50,8 @@ namespace CyneTro
         void Start()
         {
             AreaManager.I.onSetCurArea.AddListener(OnSetCurArea);
+            // AreaManager entered the default area in its Awake, before this listener was added.
+            OnSetCurArea(AreaManager.I.curAreaData.areaSo);
         }
 
         void OnDestroy()

@@ -64,6 +64,13 @@ namespace CyneTro
             deadEventSfx = FMODUnity.RuntimeManager.CreateInstance(deadEventSfxRef);
         }
 
+        void OnDestroy()
+        {
+            // Released instances are freed once they finish playing.
+            hitEventSfx.release();
+            deadEventSfx.release();
+        }
+
         /// <summary>
         /// hitVfxParticle must be assigned, and the hit sound plays even on the killing blow.
         /// </summary>

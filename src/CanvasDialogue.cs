@@ -369,6 +369,8 @@ namespace CyneTro
                 }
 
             }
+            // A '<' that is never closed is not a tag, so its text is shown as it is.
+            dialogueText.text += xmlBuffer;
 
             FinishTyping();
         }

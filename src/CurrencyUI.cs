@@ -43,12 +43,25 @@ namespace CyneTro
             UpdateCurrencyAmount();
 
             //When value of coins change is called, change the ui
+            // Listeners from an earlier Init are removed first, so each change updates once.
+            RemoveListeners();
             currencyManager.onCurValChanges.AddListener(OnCurValChanges);
             // Energy lives in EnergyManager, which reports its own changes.
             if (currencySo.currencyType == CurrencyType.ENERGY)
             {
                 EnergyManager.I.onEnergyChangesLong.AddListener(UpdateCurrencyAmount);
             }
+        }
+
+        void OnDestroy()
+        {
+            RemoveListeners();
+        }
+
+        void RemoveListeners()
+        {
+            CurrencyManager.I.onCurValChanges.RemoveListener(OnCurValChanges);
+            EnergyManager.I.onEnergyChangesLong.RemoveListener(UpdateCurrencyAmount);
         }
 
         public void OnCurValChanges(CurrencyAndValue curVal)

@@ -68,14 +68,17 @@ namespace CyneTro
             // The enemy is hidden, not destroyed, so it can be reused on respawn.
             enemyObj.gameObject.SetActive(false);
             areaObj.allActiveEnemies.Remove(enemyObj);
-            // MEC coroutine, which does not depend on this component staying enabled.
+            // MEC coroutine, which does not depend on this component staying enabled, only on it
+            // not being destroyed.
             Timing.RunCoroutine(_RespawnEnemy());
         }
 
         IEnumerator<float> _RespawnEnemy()
         {
             yield return Timing.WaitForSeconds(enemyDifficultySo.respawnDelay);
-            RespawnEnemy();
+            // The spawner may have been destroyed (scene unloaded) during the delay.
+            if (this)
+                RespawnEnemy();
         }
     }
 }

@@ -1,6 +1,9 @@
 using System;
 using UnityEngine;
 
+#if UNITY_EDITOR
+[UnityEditor.InitializeOnLoad]
+#endif
 public class FHierarchyIcons
 {
     static FHierarchyIcons()

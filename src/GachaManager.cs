@@ -163,15 +163,12 @@ namespace CyneTro
 
                 foreach (var pityData in gachaData.gachaPityDatas)
                 {
+                    pityData.pityAmount++;
                     if (pityData.pityAmount >= pityData.pityNeeded)
                     {
                         rarity = pityData.raritySo.rarityType;
                         pityData.pityAmount = 0;
                         break;
-                    }
-                    else
-                    {
-                        pityData.pityAmount++;
                     }
                 }
 

@@ -40,12 +40,14 @@ namespace CyneTro
         {
             isUnlocked = false;
             lockGo.SetActive(true);
+            onLocked?.Invoke();
         }
 
         public void OnUnlocked()
         {
             isUnlocked = true;
             lockGo.SetActive(false);
+            onUnlocked?.Invoke();
         }
 
         public override void OnClick()

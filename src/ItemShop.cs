@@ -3,6 +3,7 @@ using UnityEngine;
 namespace CyneTro
 {
     //Add to equipment to make it buyable
+    [System.Serializable]
     public class ItemShop
     {
         /// <summary>

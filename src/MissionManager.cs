@@ -167,10 +167,11 @@ namespace CyneTro
 
         public void Set3ChallengeMission()
         {
-            // Repeats single draws until three current challenges exist.
+            // Repeats single draws until three current challenges exist or none is left to draw.
             while (curChallengeMissionDataDicts.Count < 3)
             {
-                SetChallengeMission1();
+                if (SetChallengeMission1() == null)
+                    break;
             }
         }
 
@@ -180,8 +181,9 @@ namespace CyneTro
             MissionData inGameData;
 
             // Redraws at random until it finds a mission that is not already current and is still
-            // available for its loop count. At least one such mission must exist for the loop to
-            // end.
+            // available for its loop count. Returns null when no such mission exists.
+            if (!missionDict.Values.Any(m => !curChallengeMissionDataDicts.ContainsKey(m.id) && m.IsQuestAvail()))
+                return null;
             do
             {
                 var result = missionDict.Random();

@@ -78,7 +78,9 @@ namespace CyneTro
         public void RestartScene()
         {
             AudioManager.I.ResetMusic();
-            SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
+            // Unloads and reloads only the active scene, so the scene that holds this object stays.
+            var sceneName = SceneManager.GetActiveScene().name;
+            UnloadSceneAsync(sceneName, () => LoadSceneAsync(sceneName, () => SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName))));
         }
 
         //Switch Scene
@@ -112,15 +114,17 @@ namespace CyneTro
                 }
                 // The new scene loads before the old one unloads, so for a while both are loaded,
                 // behind the fade when useLoadingScreen is true.
-                loadSceneAsyncOperationSwitchScene = SceneManager.LoadSceneAsync(sceneToLoad.name, LoadSceneMode.Additive);
-                yield return new WaitUntil(() => loadSceneAsyncOperationSwitchScene.isDone);
+                // Each switch waits on its own operation, since another switch may replace or clear
+                // the shared fields.
+                var loadOperation = loadSceneAsyncOperationSwitchScene = SceneManager.LoadSceneAsync(sceneToLoad.name, LoadSceneMode.Additive);
+                yield return new WaitUntil(() => loadOperation.isDone);
                 print("Current active scene: " + currentSceneSo.nameText.stringText);
 
                 // On the first switch currentSceneSo can be null, and then nothing is unloaded.
                 if (prevScene != null)
                 {
-                    unloadSceneAsyncOperationSwitchScene = SceneManager.UnloadSceneAsync(prevScene.nameText.stringText);
-                    yield return new WaitUntil(() => unloadSceneAsyncOperationSwitchScene.isDone);
+                    var unloadOperation = unloadSceneAsyncOperationSwitchScene = SceneManager.UnloadSceneAsync(prevScene.nameText.stringText);
+                    yield return new WaitUntil(() => unloadOperation.isDone);
                 }
 
 

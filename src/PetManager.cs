@@ -199,12 +199,17 @@ namespace CyneTro
                     }
                 }
 
+                // Fewer matches than needed: nothing is deleted and the tier stays.
+                if (similarPetData.Count < similarAmountNeed)
+                {
+                    return;
+                }
+
                 foreach (var t in similarPetData)
                 {
                     OnDeletePet(t);
                 }
 
-                // The tier changes even when fewer matches were found than needed.
                 petData.petMergeType = nextMergeTier;
                 // Recomputes the total because the promoted pet's tier multiplier changed.
                 TotalEquippedPetDmgX();

@@ -49,6 +49,7 @@ namespace CyneTro
         private void OnDestroy()
         {
             GameplayManager.I.onAttack.RemoveListener(OnAttack);
+            musicInstance.release();
         }
 
         public void OnAttack()

@@ -21,6 +21,7 @@ namespace CyneTro {
         }
 
         public void StopFindEnemy() {
+            CancelInvoke(nameof(FindEnemy));
             if (curEnemyTarget)
             {
                 curEnemyTarget.baseHealth.onDead.RemoveListener(FindEnemy);

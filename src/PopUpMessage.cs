@@ -49,10 +49,14 @@ namespace CyneTro
             noButton.SetActive(false);
         }
 
+        /// <summary>
+        /// The No button shows when hasNoChoice is true and runs no per-call action.
+        /// </summary>
         public void SetAction(UnityAction onOkayButton, bool hasNoChoice) 
         {
             this.onOkayButton = onOkayButton;
-            noButton.SetActive(true);
+            onNoButton = null;
+            noButton.SetActive(hasNoChoice);
         }
 
         public void SetButtonCloseText(string text)

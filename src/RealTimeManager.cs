@@ -227,8 +227,8 @@ namespace CyneTro
             if (isReset)
             {
                 // A gap of more than one means at least one calendar day passed with no session.
-                // Across a year boundary the difference is negative, so this stays false.
-                if (dayNow - curDayTodayOnlineTimer > 1)
+                // Dates are compared, so the gap counts across a year boundary too.
+                if ((DateTime.Now.Date - new DateTime(curYearTodayOnlineTimer, 1, 1).AddDays(curDayTodayOnlineTimer - 1)).TotalDays > 1)
                 {
                     hasSkipped1Day = true;
                 }

@@ -82,7 +82,7 @@ namespace CyneTro
             Debug.Log($"RESET DATA EXCUTED");
         }
 
-        public void SetLoadBaseSo(string keySave,BaseSo baseSo, BaseDatabaseSo databaseSo)
+        public void SetLoadBaseSo(string keySave,ref BaseSo baseSo, BaseDatabaseSo databaseSo)
         {
             // Returns without change when the key is missing or the stored name is not in the
             // database.

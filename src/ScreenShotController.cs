@@ -36,6 +36,7 @@ namespace CyneTro
 
             // Save the texture as a PNG
             SaveScreenshot(flippedScreenshot);
+            Destroy(flippedScreenshot);
         }
 
         void SaveScreenshot(Texture2D flippedScreenshot)

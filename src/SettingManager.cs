@@ -56,6 +56,7 @@ namespace CyneTro
             else
             {
                 Destroy(this.gameObject);
+                return;
             }
             LoadSetting();
 

@@ -58,6 +58,11 @@ namespace CyneTro
             // Initialize music volume
             SetMusicVolume(musicVolume);
         }
+        void OnDestroy()
+        {
+            musicInstance.stop(STOP_MODE.ALLOWFADEOUT);
+            musicInstance.release();
+        }
         void Update()
         {
             // Get the current music playback time from FMOD
@@ -147,6 +152,7 @@ namespace CyneTro
                 if(musicInstance.isValid())
                 {
                     musicInstance.stop(STOP_MODE.ALLOWFADEOUT);
+                    musicInstance.release();
                 }
                 currentEvent = newEvent;
                 musicInstance = RuntimeManager.CreateInstance(currentEvent);

@@ -77,9 +77,9 @@ namespace CyneTro
         void OnEnable()
         {
             // On the first enable this runs before Start registers listeners, so the icon doesn't
-            // move then. Start does the first selection instead. The buttons list is read even in
-            // TRIGGER mode.
-            if (autoSelectFirstBtn)
+            // move then. Start does the first selection instead. Only BUTTON mode reads the
+            // buttons list.
+            if (autoSelectFirstBtn && tabGroupType == TabGroupType.BUTTON)
             {
                 buttons[0].onClick?.Invoke();
             }
@@ -94,9 +94,9 @@ namespace CyneTro
 
                     foreach (Transform child in transform)
                     {
-                        // Every direct child is added. A child without the component adds a null
-                        // entry.
-                        buttons.Add(child.GetComponent<Button>());
+                        // Every direct child with the component is added.
+                        if (child.TryGetComponent(out Button button))
+                            buttons.Add(button);
                     }
 
                     break;
@@ -106,7 +106,8 @@ namespace CyneTro
 
                     foreach (Transform child in transform)
                     {
-                        triggers.Add(child.GetComponent<EventTrigger>());
+                        if (child.TryGetComponent(out EventTrigger trigger))
+                            triggers.Add(trigger);
                     }
                     break;
             }

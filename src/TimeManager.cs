@@ -70,8 +70,8 @@ namespace CyneTro
                 if (isNewDay)
                 {
                     // For example, last day 100 and today 102 gives 2, so a whole day was missed;
-                    // 101 gives 1, a normal next day.
-                    if (dayNow - curDayTodayOnlineTimer > 1) //skip 1day
+                    // 101 gives 1, a normal next day. Dates are compared, so a year change counts.
+                    if ((DateTime.Now.Date - new DateTime(curYearTodayOnlineTimer, 1, 1).AddDays(curDayTodayOnlineTimer - 1)).TotalDays > 1) //skip 1day
                     {
                         hasSkipped1Day = true;
                     }

@@ -150,6 +150,12 @@ namespace CyneTro
             if (missionData.missionGroupType == MissionGroupType.CHALLENGE)
             {
                 baseItemData = MissionManager.I.CompleteChallengeMission((MissionSo)missionData.baseItemSo);
+                // With no challenge left to draw, the card is removed.
+                if (baseItemData == null)
+                {
+                    Destroy(gameObject);
+                    return;
+                }
             }
             
             Init();

@@ -650,9 +650,10 @@ namespace CyneTro
         
         public static void DestroyChildImmediate(Transform parent)
         {
-            foreach (Transform obj in parent)
+            // Walks backwards, since each destroy removes the child from the parent at once.
+            for (int i = parent.childCount - 1; i >= 0; i--)
             {
-                DestroyImmediate(obj.gameObject);
+                DestroyImmediate(parent.GetChild(i).gameObject);
             }
         }
         #endregion

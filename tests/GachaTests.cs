@@ -53,15 +53,14 @@ public class GachaTests
     {
         OpenGacha();
         Play.Run("click " + G + "Content/GACHA_10X");
-        Assert.Equal((10, 10), (Pity[0].pityAmount, Pity[1].pityAmount));
+        // The tenth draw reaches pityNeeded 10, so it is the forced EPIC.
+        Assert.Same(Reward("GACHA_COUPON"), GachaManager.I.rewardDatas[9].baseItemSo);
+        Assert.Equal((0, 9), (Pity[0].pityAmount, Pity[1].pityAmount));
         Play.Run("quit");
         OpenGacha(Play.SaveDir);
-        Assert.Contains("EPIC</color> in <color=yellow> 0</color>", Play.Show());
+        Assert.Contains("EPIC</color> in <color=yellow> 10</color>\nGet <color=#FFB400>LEGENDARY</color> in <color=yellow> 41", Play.Show());
         CurrencyManager.I.IncreaseCurrency(CurrencyType.GEM, 10);
-        Play.Run("click " + G + "Content/GACHA_1X");
-        Assert.Same(Reward("GACHA_COUPON"), GachaManager.I.rewardDatas[0].baseItemSo);
-        Assert.Equal((0, 10), (Pity[0].pityAmount, Pity[1].pityAmount));
-        Pity[1].pityAmount = 50;
+        Pity[1].pityAmount = 49;
         Play.Run("click " + G + "Content/GACHA_1X");
         Assert.Same(Reward("GACHA_MONEY"), GachaManager.I.rewardDatas[0].baseItemSo); // empty LEGENDARY pool: basic pool
         Assert.Equal((1, 0), (Pity[0].pityAmount, Pity[1].pityAmount));

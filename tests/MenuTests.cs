@@ -1,4 +1,5 @@
 // [menu] jobs: play into gameplay, opening video, version and Firebase, settings, language.
+using System.Collections.Generic;
 using System.Reflection;
 using CyneTro;
 using UnityEngine;
@@ -27,6 +28,12 @@ public class MenuTests
         Assert.Equal(0f, CanvasFadeSceneManager.I.animFadeInOutUtility.canvasGroup.alpha);
         Assert.False(MySceneManager.I.CheckLoadSceneAsync("Gameplay"));
         Assert.False(ES3.Load("FIRST_TIME_PLAYING", true));
+        // A restart reloads only the active Gameplay scene; the Boot scene and its managers stay.
+        var scenes = MySceneManager.I;
+        scenes.RestartScene();
+        Play.Run("wait 2");
+        Assert.True(scenes && scenes == MySceneManager.I);
+        Assert.Equal(("Gameplay", 1), (SceneManager.GetActiveScene().name, Object.FindObjectsOfType<GameplayManager>().Length));
 
         Play.Start(Play.SaveDir);
         Play.Run("wait 3");
@@ -41,6 +48,7 @@ public class MenuTests
     {
         const string L = "CanvasMainMenu/CanvasLainnya/";
         ToMenu();
+        int soundInstances = FMODUnity.RuntimeManager.instanceCount;
         Play.Run("click CanvasMainMenu/Lainnya");
         Play.Run("wait 0.5");
         Play.Run("click " + L + "LoadScene");
@@ -57,6 +65,11 @@ public class MenuTests
         Play.Run("wait 1");
         Assert.False(SceneManager.GetSceneByName("Gameplay").isLoaded);
         Assert.DoesNotContain("CanvasHUD/", Play.Show());
+        // The unloaded scene's sound instances are released, and its currency texts no longer listen for changes.
+        Assert.Equal(soundInstances, FMODUnity.RuntimeManager.instanceCount);
+        var listeners = (List<System.Delegate>)typeof(UnityEngine.Events.UnityEventBase).GetField("runtime", BindingFlags.NonPublic | BindingFlags.Instance)
+            .GetValue(CurrencyManager.I.onCurValChanges);
+        Assert.DoesNotContain(listeners, d => d.Target is CurrencyUI ui && !ui);
     }
 
     [Fact]

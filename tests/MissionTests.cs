@@ -1,6 +1,7 @@
 // [missions] jobs: progress from game events, lists and claims with challenge rotation, reward chain and big rewards,
 // saved state; the loop and cap rules.
 using System.Linq;
+using System.Threading.Tasks;
 using CyneTro;
 using UnityEngine;
 using Xunit;
@@ -81,6 +82,18 @@ public class MissionTests
         Assert.Contains(Card("GACHA_MORE") + "/Do", shown);
         Assert.Equal((1, 1, 3), (Data(CHALLENGE, "SPEND_GEM").loopAmount, Data(CHALLENGE, "GACHA_MORE").loopAmount, Mm.curChallengeMissionDataDicts.Count));
         Assert.DoesNotContain("MISSION_GACHA", Mm.curChallengeMissionDataDicts.Keys);
+
+        // Not infinite, the gem challenge ends after this loop: its claim has nothing left to draw, so its card goes,
+        // and the set stays at the two left instead of redrawing for ever.
+        Data(CHALLENGE, "SPEND_GEM").missionGroupTypeData.isInfiniteLoop = false;
+        Data(CHALLENGE, "SPEND_GEM").curProgressValue = 10;
+        Play.Run("click " + M + "Tabs/Daily");
+        Play.Run("click " + M + "Tabs/Challenge");
+        Assert.True(Task.Run(() => Play.Run("click " + Card("SPEND_GEM") + "/Claim")).Wait(5000));
+        Assert.Equal((2, 2), (Mm.curChallengeMissionDataDicts.Count, Play.Find(M + "List").transform.childCount));
+        Mm.curChallengeMissionDataDicts.Clear();
+        Assert.True(Task.Run(Mm.Set3ChallengeMission).Wait(5000));
+        Assert.Equal(new[] { "MISSION_GACHA_MORE", "MISSION_SPEND_MONEY" }, Mm.curChallengeMissionDataDicts.Keys.OrderBy(k => k));
     }
 
     [Fact]

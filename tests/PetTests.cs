@@ -88,6 +88,10 @@ public class PetTests
         Assert.Equal(new[] { pets[0], pets[1], pets[2], pets[5] }, PetManager.I.allPetData.Values);
         Assert.Equal(PetMergeType.TEEN, pets[0].petMergeType);
         Assert.Empty(PetManager.I.allEquippedPet);
+        // One other TEEN Ayam where two are needed: nothing is used up and the tier stays.
+        PetManager.I.OnMergePet(pets[0]);
+        Assert.Equal(new[] { pets[0], pets[1], pets[2], pets[5] }, PetManager.I.allPetData.Values);
+        Assert.Equal(PetMergeType.TEEN, pets[0].petMergeType);
     }
 
     [Fact]

@@ -24,6 +24,12 @@ public class UiTests
         Assert.Equal((0, 1), (ok, no));
         Assert.False(UIManager.I.popUpMessageCanvas.gameObject.activeSelf);
         Assert.Equal("Okay", UIManager.I.popUpMessageCanvas.okayButtonText.text);
+        // An earlier dialog's No action does not carry over to a later one with a plain No choice.
+        UIManager.I.PopupMessage("Yakin?", () => ok++, () => no++);
+        Play.Run("click UIManager/PopUpMessage/OK");
+        UIManager.I.PopupMessage("Lanjut?", () => ok++, true);
+        Play.Run("click UIManager/PopUpMessage/No");
+        Assert.Equal((1, 1), (ok, no));
 
         UIManager.I.ShowPopUpAutoDissapear("Tersimpan");
         Assert.Contains("AutoPopup/Text \"Tersimpan\"", Play.Show());

@@ -106,6 +106,8 @@ namespace DG.Tweening
     {
         static Vector3 Lerp(Vector3 a, Vector3 b, float t) => Vector3.LerpUnclamped(a, b, t);
 
+        public static int DOKill(this Component target, bool complete = false) => DOTween.Kill(target, complete);
+
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
             float from = target.alpha;

@@ -1,6 +1,7 @@
 // Stand-in for the FMOD Studio API and FMODUnity: nothing sounds; event instances play on unscaled time for their
 // event's length (set by the host; unknown length plays until stopped), loop if the host says so, and every start is
-// recorded in RuntimeManager.playLog with its start/end times and volume.
+// recorded in RuntimeManager.playLog with its start/end times and volume; RuntimeManager.instanceCount counts the
+// instances not yet released (a released instance is freed once it stops).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,6 +22,7 @@ namespace FMOD.Studio
         public string path; public float length; public bool loop;
         public PLAYBACK_STATE state = PLAYBACK_STATE.STOPPED;
         public float position, volume = 1;
+        public bool released;
         public FMODUnity.RuntimeManager.PlayRecord record;
     }
 
@@ -41,6 +43,14 @@ namespace FMOD.Studio
         {
             if (playback == null) return RESULT.ERR_INVALID_HANDLE;
             FMODUnity.RuntimeManager.Stop(playback);
+            return RESULT.OK;
+        }
+
+        public RESULT release()
+        {
+            if (playback == null) return RESULT.ERR_INVALID_HANDLE;
+            playback.released = true;
+            if (playback.state == PLAYBACK_STATE.STOPPED) FMODUnity.RuntimeManager.instances.Remove(playback);
             return RESULT.OK;
         }
 
@@ -102,11 +112,15 @@ namespace FMODUnity
         public static readonly List<PlayRecord> playLog = new List<PlayRecord>();
         static readonly Dictionary<string, (float length, bool loop)> events = new Dictionary<string, (float, bool)>();
         static readonly HashSet<EventPlayback> playing = new HashSet<EventPlayback>();
+        internal static readonly HashSet<EventPlayback> instances = new HashSet<EventPlayback>();
+
+        /// <summary>Host API: event instances created and not yet freed by release.</summary>
+        public static int instanceCount => instances.Count;
 
         static RuntimeManager()
         {
             Host.OnFrame += Tick;
-            Host.OnReset += () => { playLog.Clear(); events.Clear(); playing.Clear(); };
+            Host.OnReset += () => { playLog.Clear(); events.Clear(); playing.Clear(); instances.Clear(); };
         }
 
         /// <summary>Host API: the length of an event's timeline in seconds and whether it loops (events not set here play until stopped).</summary>
@@ -117,6 +131,7 @@ namespace FMODUnity
             if (eventReference.IsNull) throw new EventNotFoundException("[FMOD] Event not found: " + eventReference);
             var p = new EventPlayback { path = eventReference.Path, length = -1 };
             if (events.TryGetValue(p.path, out var e)) { p.length = e.length; p.loop = e.loop; }
+            instances.Add(p);
             return new EventInstance { playback = p };
         }
 
@@ -135,6 +150,7 @@ namespace FMODUnity
             End(p);
             p.state = PLAYBACK_STATE.STOPPED;
             playing.Remove(p);
+            if (p.released) instances.Remove(p);
         }
 
         static void End(EventPlayback p) { if (p.record != null && p.record.playing) p.record.endTime = Time.unscaledTime; }
