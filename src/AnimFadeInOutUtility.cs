@@ -62,11 +62,11 @@ namespace CyneTro
             // Input stays blocked after a fade-out; only a completed fade-in turns it back on.
             canvasGroup.blocksRaycasts = false;
             canvasGroup.interactable = false;
-            // SetUpdate(true) runs the tween on unscaled time, so it still plays when
-            // Time.timeScale is 0.
             // A running fade on this group is killed, so only the newest fade drives alpha and
             // completes.
             canvasGroup.DOKill();
+            // SetUpdate(true) runs the tween on unscaled time, so it still plays when
+            // Time.timeScale is 0.
             canvasGroup.DOFade(0, floatDuration).SetEase(Ease.Linear).SetUpdate(true).OnComplete(() =>
             {
                 // The passed callback runs before the onFinishFadeOut UnityEvent.
