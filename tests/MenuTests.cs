@@ -41,6 +41,11 @@ public class MenuTests
         Object.FindObjectOfType<FirstTimePlayChecker>().onNotFirstTimePlaying.AddListener(() => later = true);
         Play.Run("click CanvasMainMenu/Play");
         Assert.True(later);
+        // A second tap while the first switch is still loading leaves both switches to finish.
+        Play.Run("wait 0.2");
+        Play.Run("click CanvasMainMenu/Play");
+        Play.Run("wait 3");
+        Assert.Equal("Gameplay", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
